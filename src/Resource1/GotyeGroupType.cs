@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum GotyeGroupType
+{
+    GotyeGroupTypePublic,
+
+    GotyeGroupTypePrivate
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public interface IStateChange
+{
+    void StateEnter(AnimatorStateInfo stateInfo);
+
+    void StateExit(AnimatorStateInfo stateInfo);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ToolsConfig {
+
+    public static string LANGUAGEPATH = "Language/";
+}

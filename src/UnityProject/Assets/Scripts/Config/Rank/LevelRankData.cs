@@ -1,0 +1,8 @@
+public class LevelRankInfo
+{
+    public string _id;
+    public string icon;
+    public string nickName;
+    public long timestamp;
+    public int usetime;
+}

@@ -1,0 +1,5 @@
+public class VersionData {
+	public int versionCode;
+	public string versionStr;
+	public string downloadUri;
+}

@@ -1,0 +1,6 @@
+public class Version{
+	public string platform;
+	public Version(){
+		platform = GameConst.Platform;
+	}
+}
