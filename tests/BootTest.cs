@@ -1,0 +1,10 @@
+using Xunit;
+
+public class BootTest
+{
+    [Fact]
+    public void StartProgramOpensSceneStart()
+    {
+        Assert.Equal("Start", Game.Run("scene").Trim());
+    }
+}
