@@ -119,8 +119,8 @@ public class GameConsole
             var owner = go.transform.parent == null ? null : go.transform.parent.GetComponentInParent<ButtonInterface>();
             if (owner != null && Engine.IsPlaceholder(go))
             {
-                var btn = go.AddComponent(Engine.FindType("Btn"));
-                btn.GetType().GetField("bin").SetValue(btn, owner.gameObject);
+                var btn = go.AddComponent<Btn>();
+                btn.bin = owner.gameObject;
             }
         }
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

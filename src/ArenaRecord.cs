@@ -1,9 +1,6 @@
-using MyTools;
-using Games.GangBattle;
 using UnityEngine;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using JxlDataHelper;
 
 public class ArenaRecord : ButtonInterface
 {

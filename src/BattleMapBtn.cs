@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyTools;
 
 public class BattleMapBtn : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using MyTools;
 using UnityEngine;
 
 public class BattleNumPanel : MonoBehaviour {

@@ -1,4 +1,3 @@
-using csProto;
 using UnityEngine;
 
 public class BoxPanel : ButtonInterface {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MyTools;
 using System;
 
 public class ClipPathway : ButtonInterface

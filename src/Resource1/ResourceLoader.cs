@@ -33,7 +33,7 @@ public class ResourceLoader
     /// </summary>
     /// <param name="s"></param>
     /// <param name="parent"></param>
-    public static GameObject CreateCommonObj(string s, Transform parent)
+    public static GameObject CreateCommonObj(string s, Transform parent = null)
     {
         GameObject go = loadGameObject("Prefab/UI/Common/" + s);
         GameObject g = InitGameObject(go, parent);

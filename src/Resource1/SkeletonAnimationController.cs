@@ -7,7 +7,7 @@ using Spine;
 public class SkeletonAnimationController : MonoBehaviour{
 
     ////特效,轨迹
-    public static void SetEnd(SkeletonAnimation Anim, System.Action<Spine.AnimationState, int> AnimationEnd, int trackIndex, string animation, bool loop)
+    public static void SetEnd(SkeletonAnimation Anim, System.Action<Spine.AnimationState, int> AnimationEnd, int trackIndex = 0, string animation = "animation", bool loop = false)
     {
         TrackEntry tFlag = Anim.state.SetAnimation(trackIndex, animation, loop);
         Spine.AnimationState.StartEndDelegate End = new Spine.AnimationState.StartEndDelegate(AnimationEnd);

@@ -97,7 +97,7 @@ public class TipTools {
     }
 
 
-    public static void ShowTip(string txt, float time)
+    public static void ShowTip(string txt, float time = 1f)
     {
         GameObject g = GameObject.Instantiate(tipPrefab);
         g.transform.localPosition = Vector3.zero;
@@ -124,14 +124,14 @@ public class TipTools {
         g.GetComponent<MercenaryItemShow>().Init(info);
     }
 
-    public static void ShowDailog(string txt, bool modal, System.Action yes, System.Action no, System.Action sure,bool isClose=true)
+    public static void ShowDailog(string txt, bool isTowBtn, System.Action yes, System.Action no, System.Action sure = null,bool isClose=true)
     {
         GameObject g = GameObject.Instantiate(dailogPrefab);
         g.GetComponent<UIPanel>().sortingOrder = 11001;
         g.GetComponent<UIPanel>().depth = 9000;
         g.transform.localPosition = Vector3.zero;
         g.transform.localScale = new Vector3(0.003f, 0.003f, 0.003f);
-        g.GetComponent<BaseDailog>().ShowDailog(txt, modal, yes, no, sure,isClose);
+        g.GetComponent<BaseDailog>().ShowDailog(txt, isTowBtn, yes, no, sure,isClose);
 
     }
 

@@ -24,7 +24,7 @@ public class PlayerData : Singleton<PlayerData>
 
     public void CreateTutorialData()
     {
-        TutorialData = new RoleData(new PlayerPackage_R2(selfData.GetRoleInfo().GetRoleId(), true), isOther: false);
+        TutorialData = new RoleData(new PlayerPackage_R2(selfData.GetRoleInfo().GetRoleId(), true), isArenaPlayer: false);
         TutorialData.GetRoleInfo().setRoleData(TutorialData);
         TutorialData.GetRoleInfo().GetCurrentPro();
     }
@@ -72,7 +72,7 @@ public class PlayerData : Singleton<PlayerData>
         otherData = new List<RoleData>();
         for (int i = 0; i < pr2.Count; i++)
         {
-            RoleData role = new RoleData(pr2[i], isOther: true);
+            RoleData role = new RoleData(pr2[i], isArenaPlayer: true);
             role.GetRoleInfo().setRoleData(role);
             this.otherData.Add(role);
         }
@@ -593,7 +593,7 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
         mopUp = pd.mopUp;
         freeRelive = pd.freeRelive;
 
-        selfData = new RoleData(pd, isOther: false);
+        selfData = new RoleData(pd, isArenaPlayer: false);
 
         //select chips
 
@@ -944,7 +944,7 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
             {
                 for (int i = 0; i < task.Count; i++)
                 {
-                    if (task[i].GetType() == (int)TaskType.DAILY)
+                    if (task[i].GetType() == (int)TaskType.DAY)
                     {
                         task[i].Reset();
                     }

@@ -72,6 +72,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat value) { return value.GetDecrypted(); }
+        /// <summary>The game passes ObscuredInt prices where an ObscuredFloat is taken (GameConfig.GetDaimond).</summary>
+        public static implicit operator ObscuredFloat(ObscuredInt value) { return new ObscuredFloat((int)value); }
         public static ObscuredFloat operator ++(ObscuredFloat v) { return new ObscuredFloat(v.GetDecrypted() + 1f); }
         public static ObscuredFloat operator --(ObscuredFloat v) { return new ObscuredFloat(v.GetDecrypted() - 1f); }
 

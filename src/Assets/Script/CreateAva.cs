@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using LitJson;
 using Spine;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 using UnityEngine;
 
 // Token: 0x020005FD RID: 1533

@@ -25,16 +25,16 @@ public class UIGameOverScore : ButtonInterface
 			{
 				this.AgainBtn.gameObject.SetActive(false);
 			}
-			Singleton<PlayerData>.Instance.AddTaskCondition(TaskType.NEWTEAM, 1);
+			Singleton<PlayerData>.Instance.AddTaskCondition(13, 1);
 		}
 		if (this.info.GetLevelType() == LevelType.NORMAL)
 		{
-			Singleton<PlayerData>.Instance.AddTaskCondition(TaskType.NORMALSTAGE, 1);
+			Singleton<PlayerData>.Instance.AddTaskCondition(16, 1);
 		}
 		else if (this.info.GetLevelType() == LevelType.HARD)
 		{
 			this.info.AddRushCount();
-			Singleton<PlayerData>.Instance.AddTaskCondition(TaskType.CRAZYSTAGE, 1);
+			Singleton<PlayerData>.Instance.AddTaskCondition(17, 1);
 		}
 		this.SurplusEnergyLabel.text = (int)(hp * 100f) / 100f + "%";
 		bool flag = this.info.GetStar() == 0;

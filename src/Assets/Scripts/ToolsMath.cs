@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum LineIntersectType
-{
-		None,
-		OnBothLine,
-		OnBothExtend,
-		OnFirstLine,
-		OnSecondLine
-}
-
 public static class ToolsMath
 {
 

@@ -109,7 +109,7 @@ public class Utils
 	/// <param name="decryptString">待解密数据</param>
 	/// <param name="decryptKey">Key</param>
 	/// <returns>解密后的数据</returns>
-	public static string DecryptDES(string decryptString, string decryptKey)
+	public static string DecryptDES(string decryptString, string decryptKey = null)
 	{
 		try
 		{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Thrift.Protocol;
 
 public class BaseInfo{
 	//游戏编号
@@ -7,6 +6,7 @@ public class BaseInfo{
     
 	//状态标记   未开启关闭   开启   升级中  升级完成
 	public const int CLOSE = 0, OPEN = 1, UPGRADE = 2, UPGRADING = 3, ALLOWGET = 4, ISGET=5, TRY = 6, STOP = 7, WAITOPEN = 8;
+	public enum State { REST = UPGRADING, FULL = WAITOPEN, LEVUP = UPGRADE }
 
     //{闲置(0),开启(1),升级(2),升级中(3),允许领取(4),已领取(5),试用(6),暂停(7),等待开启(8)}
     protected CodeStage.AntiCheat.ObscuredTypes.ObscuredInt lv;

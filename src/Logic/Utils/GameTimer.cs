@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
-using Thrift.Protocol;
-using Thrift.Transport;
 using UnityEngine.SceneManagement;
 
 
 #if UNITY_IOS
-using IAPHelper;
 #endif
 public class GameTimer{
 

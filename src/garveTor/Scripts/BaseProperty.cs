@@ -351,22 +351,22 @@ public class BaseProperty
 		return (0.1f * (GetLight() / (GetLight() + 100f)));
 	}
 
-	public int GetHp(bool isUI)
+	public int GetHp(bool isUI = false)
 	{
 		return ((!isUI) ? ((int)((float)hp * (1f + (float)scale))) : ((int)((float)hp * (1f + (float)scale))));
 	}
 
-	public int GetMp(bool isUI)
+	public int GetMp(bool isUI = false)
 	{
 		return ((!isUI) ? ((int)((float)mp * (1f + (float)scale))) : ((int)((float)mp * (1f + (float)scale))));
 	}
 
-	public int GetAtk(bool isUI)
+	public int GetAtk(bool isUI = false)
 	{
 		return ((!isUI) ? (((int)((float)atk * (1f + (float)scale)) + (int)((float)GetFire() * (float)GameDB.GetSettings().FireToATK))) : ((int)((float)atk * (1f + (float)scale))));
 	}
 
-	public int GetDef(bool isUI)
+	public int GetDef(bool isUI = false)
 	{
 		return ((!isUI) ? (((int)((float)def * (1f + (float)scale)) + (int)((float)GetEarth() * (float)GameDB.GetSettings().EarthToDEF))) : ((int)((float)def * (1f + (float)scale))));
 	}
@@ -406,7 +406,7 @@ public class BaseProperty
 		return ((float)block * (1f + (float)scale));
 	}
 
-	public float GetSpeed(bool isUI)
+	public float GetSpeed(bool isUI = false)
 	{
 		return ((!isUI) ? (float)speed * (1f + (float)scale) + GetWind() * GameDB.GetSettings().WindToSPD : (float)speed * (1f + (float)scale));
 	}

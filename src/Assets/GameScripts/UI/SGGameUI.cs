@@ -922,7 +922,7 @@ public class TaskItem : ButtonInterface
         {
             rewardtext += "  " + Singleton<TextTool>.Instance.LanguageForNGUI("活跃度") + "X" + info.GetActive();
         }
-        if (info.GetTypeName() == (int)TaskType._14)
+        if (info.GetTypeName() == 14)
         {
             if (Singleton<PlayerData>.Instance.HasMonthCard())
             {
@@ -955,7 +955,7 @@ public class TaskItem : ButtonInterface
     {
         if (n.name == "DoneBtn")
         {
-            if (taskInfo.GetTypeName() == (int)TaskType._2)
+            if (taskInfo.GetTypeName() == 2)
             {
                 if (taskInfo.CheckGetPowerTask())
                 {

@@ -65,7 +65,7 @@ public class ExerciseInfo : BaseInfo
 		for (int i = 1; i <= GetConfig ().SkillIDValue.ListCount (); i++) {
 
 			Debug.Log ("thsi. skilll id   = "+ i+ " id =" + GetConfig ().SkillIDValue.GetValue(i));
-			Singleton<PlayerData>.Instance.selfData.GetSkill (GetConfig ().SkillIDValue.GetValue (i)).CheckOpen (lv);
+			Singleton<PlayerData>.Instance.selfData.GetSkill ((int)GetConfig ().SkillIDValue.GetValue (i)).CheckOpen (lv);
 		}
 
 		Singleton<PlayerData> .Instance.AddTaskCondition(Task.ConditionType.Exercess,1);
@@ -127,7 +127,7 @@ public class ExerciseInfo : BaseInfo
 	{
 		List<SkillInfo> sk = new List<SkillInfo> ();
 		for (int i = 1; i <= GetConfig ().SkillIDValue.ListCount (); i++) {
-			sk.Add(Singleton<PlayerData>.Instance.selfData.GetSkill(GetConfig ().SkillIDValue.GetValue(i)));
+			sk.Add(Singleton<PlayerData>.Instance.selfData.GetSkill((int)GetConfig ().SkillIDValue.GetValue(i)));
 		}
 		return sk;
 	}
@@ -170,7 +170,7 @@ public class ExerciseInfo : BaseInfo
 	{
 		eState = ExerciseState.Open;
 		for (int i = 1; i <= GetConfig ().SkillIDValue.ListCount (); i++) {
-			Singleton<PlayerData>.Instance.selfData.GetSkill(GetConfig ().SkillIDValue.GetValue(i)).CheckOpen (lv);
+			Singleton<PlayerData>.Instance.selfData.GetSkill((int)GetConfig ().SkillIDValue.GetValue(i)).CheckOpen (lv);
 		}
 	}
 

@@ -158,7 +158,7 @@ public class FightInfo : BaseInfo {
 
 	public int GetLevupNeddSource()
 	{
-		return GameDB.GetSettings ().FightingSpiritExpValue.GetValue (tempLv + 1);
+		return (int)GameDB.GetSettings ().FightingSpiritExpValue.GetValue (tempLv + 1);
 	}
 
 	public bool AddSourceLv()

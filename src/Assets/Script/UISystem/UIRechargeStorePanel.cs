@@ -13,11 +13,11 @@ public class UIRechargeStorePanel : ButtonInterface
     private List<PayConfig> pays;
     private int payIndex;
 
-    public void Init(Action back, bool isDel = false)
+    public void Init(Action back, bool bFromBuyDaimond = false)
     {
         TitleGameObject.SetActive(Singleton<PlayerData>.Instance.GetFrlist() ? false : true);
         backAction = back;
-        this.isDel = isDel;
+        this.isDel = bFromBuyDaimond;
         pays = GameDB.GetPayConfigs();
 
         for (int i = 0; i < pays.Count; i++)

@@ -9,7 +9,6 @@ using BehaviorDesigner.Runtime;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using SkillDataManager;
 using Random = UnityEngine.Random;
 
 public class GameManager : Singleton<GameManager>
@@ -448,9 +447,9 @@ public class GameManager : Singleton<GameManager>
     /// 获取指定分组的敌对目标列表
     /// </summary>
     /// <param name="group">敌人的分组</param>
-    public IList GetEnemyList(ControllerBase.EGroup group)
+    public List<ControllerBase> GetEnemyList(ControllerBase.EGroup group)
     {
-        IList list = new List<ControllerBase>();
+        List<ControllerBase> list = new List<ControllerBase>();
 
         if (group == ControllerBase.EGroup.Enemy)
         {
@@ -498,7 +497,7 @@ public class GameManager : Singleton<GameManager>
     /// 获取指定分组的己方列表
     /// </summary>
     /// <param name="group">敌人的分组</param>
-    public IList GetSelfList(ControllerBase.EGroup group)
+    public List<ControllerBase> GetSelfList(ControllerBase.EGroup group)
     {
         return group == ControllerBase.EGroup.Enemy ? GetEnemyList(ControllerBase.EGroup.Self) : GetEnemyList(ControllerBase.EGroup.Enemy);
     }

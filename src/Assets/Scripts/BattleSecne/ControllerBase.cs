@@ -121,6 +121,7 @@ public class ControllerBase : MonoBehaviour, IStateChange
     {
         Self,           // 本方
         Enemy,          // 敌方
+        Group1 = Self, Player = Self,
     }
 
     [HideInInspector]

@@ -589,7 +589,7 @@ public class RoleData
         return (useEquip2 ? equips2 : equips)[index];
     }
 
-    public ItemInfo[] GetEquipByTypes(int ind, bool fashion)
+    public ItemInfo[] GetEquipByTypes(int ind, bool fashion = false)
     {
         return bag.GetEquipByTypes(ind, fashion);
     }

@@ -61,7 +61,7 @@ public class MercenaryShopItem : ButtonInterface
         MercenaryNoteLabel.SetText(info.GetDes());
         MercenaryTypeIcon.spriteName = "MercenaryTypeIcon" + ((int)info.GetMercanarType());
         MercenaryTypeIcon.MakePixelPerfect();
-        EffectPanel.SetActive((int)info.GetMercanarType() > (int)MercenarType.PFTJ);
+        EffectPanel.SetActive((int)info.GetMercanarType() > (int)MercenarType.SENIOR);
         var mer = PrefabManager.instance.CreateMercenary(info.GetPortrait());
         mer.transform.SetParent(Mercenary, false);
         mer.GetComponent<Renderer>().sortingOrder = 3003;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Assets.UI;
-using BattleEngine.Logic;
 public class UIMercenaryPanel : ButtonInterface
 {
     public UILabel MercenaryStateLabel;

@@ -304,7 +304,7 @@ public class SceneManager : MonoBehaviour
 
         for (int i = 0; i <= bmc.EnemyIDValue.ListCount(); i++)
         {
-            MonsterConfig monsterConfg = GameDB.GetMonsterConfig(bmc.EnemyIDValue.GetValue(i));
+            MonsterConfig monsterConfg = GameDB.GetMonsterConfig((int)bmc.EnemyIDValue.GetValue(i));
             bool isBoss = false;
             for (int j = 0; j < bmc.EnemyNumbValue.GetValue(i); j++)
             {

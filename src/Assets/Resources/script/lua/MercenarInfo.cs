@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using PlayStateInBattle;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class MercenarInfo : BaseInfo
@@ -15,6 +14,7 @@ public class MercenarInfo : BaseInfo
 
     System.Collections.Generic.List<MercenarSkillInfo> skills;
     System.Collections.Generic.List<StateConfig> states;
+    int id { get { return gp; } set { gp = value; } }
 
     public MercenarInfo(int _id)
     {

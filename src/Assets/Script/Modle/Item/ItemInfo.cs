@@ -28,7 +28,7 @@ public class ItemInfo : BaseInfo
 		UpdateProperty();
 	}
 
-    public ItemInfo(int _id, int _num, bool newIt, bool isUpdate = true)
+    public ItemInfo(int _id, int _num, bool newIt = false, bool isUpdate = true)
     {
 		gp = _id;
 		num = _num;

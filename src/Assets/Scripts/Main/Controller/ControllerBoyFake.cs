@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
-using Lean.Pool;
 using BehaviorDesigner.Runtime;
 
 public class ControllerBoyFake : ControllerBoy

@@ -33,7 +33,7 @@ public class UISevenDaySignPanel : ButtonInterface {
 				Singleton<PlayerData>.Instance.GetBag().AddItem(itemList[i]);
 			}
 			Singleton<PlayerData>.Instance.SetSevenCount();
-			Singleton<PlayerData>.Instance.SetSevenIsShow(show: true);
+			Singleton<PlayerData>.Instance.SetSevenIsShow(true);
 			Singleton<BatNet>.Instance.SaveSevenCount();
 			component.Refresh();
 			break;

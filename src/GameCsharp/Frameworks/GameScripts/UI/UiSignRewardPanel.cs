@@ -64,7 +64,7 @@ public class UISignRewardPanel : ButtonInterface {
 			if (n.GetComponent<SignRewardItem>().GetID() == Singleton<PlayerData>.Instance.GetSignInfo().GetCurrentSignIndex() && Singleton<PlayerData>.Instance.GetSignInfo().AllowGetSignReward()) {
 				Singleton<PlayerData>.Instance.GetSignInfo().GetSignReward(n.GetComponent<SignRewardItem>());
 				SignRewardItemLight.gameObject.SetActive(value: false);
-				n.GetComponent<SignRewardItem>().SetIsDone(isdone: true);
+				n.GetComponent<SignRewardItem>().SetIsDone(true);
 				items = new List<ItemInfo>();
 				items.Add(n.GetComponent<SignRewardItem>().GetItemInfo());
 				ShowGetItem();

@@ -1,4 +1,3 @@
-using Thrift.Protocol;
 using UnityEngine;
 
 

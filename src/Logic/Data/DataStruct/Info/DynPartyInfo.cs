@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Thrift.Protocol;
 using UnityEngine;
 
 public class DynPartyInfo

@@ -7,7 +7,6 @@ using DG.Tweening;
 using System;
 using BehaviorDesigner.Runtime;
 using ETCInput = ETCBase.ETCInput;
-using LitJson;
 
 /// <summary>
 /// 玩家角色控制，移动、方向、跳跃、落地、死亡。
@@ -451,7 +450,7 @@ public class ControllerPlayer : ControllerBase
         float x = ETCInput.GetAxis("Horizontal");
         float y = ETCInput.GetAxis("Vertical");
         //PVE自动停止
-        if (Singleton<GameManager>.Instance.GameType == GameManager.EGameType.PVE)
+        if (Singleton<GameManager>.Instance.GameType == GameManager.EGameType.Normal)
         {
             if (normalAtk || btnSkill1 || btnSkill2 || btnSkill3 || btnSkill4 || x != 0 || y != 0)
             {

@@ -7,7 +7,7 @@ public class GetSkillPanel : ButtonInterface
     public UILabel DescLabel;
 
     System.Action back;
-    public void Init(SkillInfo info, System.Action back)
+    public void Init(SkillInfo info, System.Action back = null)
     {
         info.SetWaitOpen();
         this.back = back;

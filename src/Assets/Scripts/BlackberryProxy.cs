@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BlackberryProxy : AndroidProxy
+{
+    public override string GetPlatformString()
+    {
+        return GameConst.PlatformBlackBerry;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OpenConfig : ConfigBase
+{
+[Config]
+	public int Lv;
+[Config("")]
+	public string IsShow;
+}

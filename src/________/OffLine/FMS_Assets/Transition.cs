@@ -1,0 +1,31 @@
+public enum Transition
+{
+    None = 0,//无
+    ToWorldMap,//回到世界地图
+    ToOpenBox,//开宝箱引导
+    ToExercises,//修炼界面
+    ToLuckDraw,//抽卡界面
+    ToSkillsPanel,//技能界面
+    ToEquipPanel,//装备界面
+    ToPlayerPanel,//玩家界面
+    ToMercenaryPanel,//佣兵界面
+    ToForgePanel,//装备强化界面
+    ToVIPPanel,//VIP界面
+    ToGameAchievement,//成就界面
+    ToTaskPanel,//任务界面
+    ToEnergyPanel,//体力界面
+    ToShopPanel,//商店界面
+    ToSettingPanel,//设置界面
+    ToEmailPanel,//邮件界面
+    ToPechargeStorePanel,//充值界面
+    ToFightingSpirit,//斗魂界面
+    ToInternalForce,//内功界面
+    ToBattlePanel,//战斗界面
+    ToInstanceZones,//副本界面
+    ToArenaPanel,//竞技场界面
+    ToSignRewardPanel,//签到界面
+    ToMercenaryShop,//黑市界面
+    ToOpenServiceAward,//限时活动界面
+    ToRankPanel,//排行榜界面
+    ToFruitLuckDraw,//果实友情抽卡界面
+}
