@@ -19,8 +19,9 @@ public class GameConsole
         if (instance != null) return instance;
         var assets = Environment.GetEnvironmentVariable("GAME_ASSETS") ?? FindAssets();
         Engine.Boot(typeof(GameConfig).Assembly, assets);
-        var server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        if (!string.IsNullOrEmpty(server)) GameConfig.HTTP_URL = server;
+        // The game's server: the one the setting names, else the stand-in on loopback.
+        GameConfig.HTTP_URL = Environment.GetEnvironmentVariable("GAME_SERVER_URL")
+            ?? GameServerHost.Start(Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "server-data"));
         UnityEngine.SceneManagement.SceneManager.LoadScene("Start");
         instance = new GameConsole();
         Engine.Frames(FramesAfterCommand);
@@ -72,7 +73,7 @@ public class GameConsole
         return true;
     }
 
-    public void Quit() { Engine.ApplicationQuit(); }
+    public void Quit() { Engine.ApplicationQuit(); GameServerHost.Stop(); }
 
     static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 

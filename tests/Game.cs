@@ -24,6 +24,7 @@ public static class Game
                 {
                     var data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
                     Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+                    Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(data, "server"));
                     console = GameConsole.Start();
                 }
                 foreach (var c in commands) console.Execute(c);

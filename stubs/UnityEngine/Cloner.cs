@@ -88,6 +88,28 @@ namespace UnityEngine
                 }
         }
 
+        /// <summary>What Unity's serializer gives a new component: empty arrays, lists and strings, and new
+        /// [Serializable] objects, in place of null, for every serialized field of the game's types.</summary>
+        internal static void SerializedDefaults(object o, int depth = 0)
+        {
+            for (var t = o.GetType(); t != null && t.Assembly == Engine.gameAssembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(o) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && !typeof(IDictionary).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        var v = Activator.CreateInstance(ft);
+                        SerializedDefaults(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+        }
+
         static bool Serialized(FieldInfo f)
         {
             if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;

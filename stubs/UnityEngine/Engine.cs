@@ -152,6 +152,7 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c, bool fill = true)
         {
             var go = c.gameObject;
+            if (fill) Cloner.SerializedDefaults(c);
             if (fill && go.placeholder) { if (Layout.building) Layout.pending.Add(c); else Layout.Fill(c); }
             var mb = c as MonoBehaviour;
             if (mb == null) return;

@@ -22,6 +22,8 @@ public class Globals
         MNativeProxy = AudioTools.instance.GetNativeProxy();
         TipTools.init();
         NoviceGuide.Init();
+        //随包的配置表放到FileDB读取的目录
+        foreach (TextAsset table in Resources.LoadAll<TextAsset>("Config")) FileDB.WriteByte(table.name, table.bytes);
         GameDB.InitDBNew();
     }
 }
