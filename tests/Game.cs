@@ -1,5 +1,5 @@
-// Test helper: boots the game once (scene Start, data in a fresh folder) and runs console commands,
-// returning what the game printed meanwhile.
+// Test helper: boots the game once (scene Start, the server stand-in, data in fresh folders) and runs
+// console commands, returning what the game printed meanwhile.
 using System;
 using System.IO;
 using Xunit;
@@ -10,27 +10,34 @@ public static class Game
 {
     static readonly object gate = new object();
     static GameConsole console;
+    /// <summary>What the game printed while it booted.</summary>
+    public static string BootLog { get; private set; }
+
+    static string Capture(Action run)
+    {
+        var old = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { run(); }
+        finally { Console.SetOut(old); }
+        return output.ToString();
+    }
+
+    static void Boot()
+    {
+        if (console != null) return;
+        var data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(data, "server"));
+        BootLog = Capture(() => console = GameConsole.Start());
+    }
 
     public static string Run(params string[] commands)
     {
         lock (gate)
         {
-            var old = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                if (console == null)
-                {
-                    var data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-                    Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-                    Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(data, "server"));
-                    console = GameConsole.Start();
-                }
-                foreach (var c in commands) console.Execute(c);
-            }
-            finally { Console.SetOut(old); }
-            return output.ToString();
+            Boot();
+            return Capture(() => { foreach (var c in commands) console.Execute(c); });
         }
     }
 }
