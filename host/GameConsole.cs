@@ -9,8 +9,8 @@ using UnityEngine;
 
 public class GameConsole
 {
-    /// <summary>Frames run after each command, so what it started can show.</summary>
-    public const int FramesAfterCommand = 3;
+    /// <summary>Frames run after each command (half a second), so what it started, a server answer too, can show.</summary>
+    public const int FramesAfterCommand = 15;
     static GameConsole instance;
 
     /// <summary>Boots once: settings (data folder, server address), then scene Start.</summary>
@@ -120,8 +120,7 @@ public class GameConsole
             var owner = go.transform.parent == null ? null : go.transform.parent.GetComponentInParent<ButtonInterface>();
             if (owner != null && Engine.IsPlaceholder(go))
             {
-                var btn = go.AddComponent<Btn>();
-                btn.bin = owner.gameObject;
+                Engine.AddPrefabComponent<Btn>(go, btn => btn.bin = owner.gameObject);
             }
         }
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -129,11 +128,13 @@ public class GameConsole
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
+    /// <summary>Paths may hold spaces: the path is the longest leading part that names an active object.</summary>
     static void Type(string rest)
     {
-        int sp = rest.IndexOf(' ');
-        var path = sp < 0 ? rest : rest.Substring(0, sp);
-        var text = sp < 0 ? "" : rest.Substring(sp + 1);
+        int sp = rest.Length;
+        while (sp > 0 && (sp == rest.Length || rest[sp] != ' ' || Find(rest.Substring(0, sp)) == null)) sp--;
+        var path = sp > 0 ? rest.Substring(0, sp) : rest;
+        var text = sp > 0 && sp < rest.Length ? rest.Substring(sp + 1) : "";
         var input = Need(path).GetComponents<UIInput>().FirstOrDefault();
         if (input == null) throw new ArgumentException(path + " has no UIInput");
         input.value = text;

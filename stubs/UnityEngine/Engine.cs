@@ -149,11 +149,12 @@ namespace UnityEngine
         /// <summary>The root objects of the loaded scenes, for the console.</summary>
         public static GameObject[] Roots() { return SceneRoots().ToArray(); }
 
-        internal static void ComponentAdded(Component c, bool fill = true)
+        internal static void ComponentAdded(Component c, bool fill = true, Action<Component> serialized = null)
         {
             var go = c.gameObject;
             if (fill) Cloner.SerializedDefaults(c);
-            if (fill && go.placeholder) { if (Layout.building) Layout.pending.Add(c); else Layout.Fill(c); }
+            if (fill && go.placeholder) { if (Layout.building) Layout.pending.Add(c); else Layout.Fill(c, serialized); }
+            else if (serialized != null) serialized(c);
             var mb = c as MonoBehaviour;
             if (mb == null) return;
             behaviours.Add(mb);
@@ -279,6 +280,12 @@ namespace UnityEngine
         public static void ApplicationQuit() { foreach (var mb in behaviours.ToArray()) if (!mb.destroyed) Messages.Call(mb, "OnApplicationQuit", null, false); }
 
         // ---- placeholders ----
+        /// <summary>Adds a component as the missing prefab would have held it: its fields set before Awake (the console's click).</summary>
+        public static T AddPrefabComponent<T>(GameObject go, Action<T> serialized) where T : Component
+        {
+            return (T)go.AddComponent(typeof(T), c => serialized((T)c));
+        }
+
         /// <summary>Whether the object stands for missing scene or prefab content (the console's click needs it).</summary>
         public static bool IsPlaceholder(GameObject go) { return go.placeholder; }
 

@@ -67,13 +67,15 @@ namespace UnityEngine
 
         // ---- components ----
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return AddComponent(type, null); }
+        /// <summary>Adds a component whose serialized fields are set (as its prefab would) before Awake.</summary>
+        internal Component AddComponent(Type type, Action<Component> serialized)
         {
             if (type == typeof(RectTransform) || type == typeof(Transform)) return ReplaceTransform(type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
-            Engine.ComponentAdded(c);
+            Engine.ComponentAdded(c, true, serialized);
             return c;
         }
 
