@@ -1,5 +1,6 @@
 // The console: the player's screen and touch. Boots the engine stand-in and runs the commands of DESIGN.md:
-// frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, show [PATH], scene, quit.
+// frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, show [PATH], scene,
+// pause and resume (the app sent to the background and back), quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -57,6 +58,8 @@ public class GameConsole
                 case "type": Type(rest); break;
                 case "hold": Hold(rest); return true;
                 case "axis": Axis(rest); break;
+                case "pause": Engine.ApplicationPause(true); break;
+                case "resume": Engine.ApplicationPause(false); break;
                 case "quit": return false;
                 default:
                     if (cmd.StartsWith("#")) return true;

@@ -1,6 +1,7 @@
 // Test helper: boots the game once (scene Start, the server stand-in, data in fresh folders) and runs
 // console commands, returning what the game printed meanwhile.
 using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -30,6 +31,29 @@ public static class Game
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
         Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(data, "server"));
         BootLog = Capture(() => console = GameConsole.Start());
+    }
+
+    /// <summary>Fresh data folders for a client and its server.</summary>
+    public static string NewDataFolder() { return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")); }
+
+    /// <summary>Starts the game as its own program (the start program in host/), types the commands on its standard
+    /// input and returns all it printed. The same data folder keeps the client's and the server's saves across starts.</summary>
+    public static string Play(string data, params string[] commands)
+    {
+        var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
+        var info = new ProcessStartInfo("dotnet", "\"" + host + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+        info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(data, "client");
+        info.Environment["GAME_SERVER_DATA"] = Path.Combine(data, "server");
+        info.Environment.Remove("GAME_SERVER_URL");
+        using (var p = Process.Start(info))
+        {
+            var output = p.StandardOutput.ReadToEndAsync();
+            foreach (var c in commands) p.StandardInput.WriteLine(c);
+            p.StandardInput.WriteLine("quit");
+            p.StandardInput.Close();
+            if (!p.WaitForExit(180000)) { p.Kill(true); throw new TimeoutException("the game did not quit"); }
+            return output.Result;
+        }
     }
 
     public static string Run(params string[] commands)

@@ -18,6 +18,6 @@ public static class GameConst
     public const string PlatformWideAndroid = "WideAndroid";
     public const string PlatformEJieAndroid = "EJieAndroid";
 
-    //渠道，环境变量 GAME_PLATFORM，默认 General（EditorProxy）
-    public static readonly string Platform = Environment.GetEnvironmentVariable("GAME_PLATFORM") ?? PlatformGeneral;
+    //渠道：设置项（环境变量 GAME_PLATFORM），默认 General（EditorProxy）
+    public static string Platform { get { return Environment.GetEnvironmentVariable("GAME_PLATFORM") ?? PlatformGeneral; } }
 }

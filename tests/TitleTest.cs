@@ -1,0 +1,104 @@
+// J2 login, J3 new character and story, J33 save and reload: the title screen in scene Start, with the server stand-in.
+using System.Collections.Generic;
+using Xunit;
+
+public class TitleTest
+{
+    static readonly string[] Register =
+    {
+        "wait 3",
+        "click UI Root/Start/Login/RegistButton",
+        "type UI Root/registBorder(Clone)/name alice",
+        "type UI Root/registBorder(Clone)/pwd secret1",
+        "click UI Root/registBorder(Clone)/RegistButton",
+        "show Tips(Clone)",
+    };
+
+    static string[] LogIn(string password)
+    {
+        return new[]
+        {
+            "type UI Root/Start/username alice",
+            "type UI Root/Start/password " + password,
+            "click UI Root/Start/Login/LoginButton",
+        };
+    }
+
+    static readonly string[] NewCharacter =
+    {
+        "click UI Root/Start/StartGame",
+        "click UI Root/Start/Notice/NoticeBack",
+        "type UI Root/Start/createAva/username ab",
+        "click UI Root/Start/createAva/ok",
+        "show Tips(Clone)",
+        "click UI Root/Start/createAva/RandomBtn",
+        "wait 2",
+        "click UI Root/Start/createAva/ok",
+    };
+
+    /// <summary>Reads the story through: whichever of the seven plot layouts shows, its button goes on.</summary>
+    static IEnumerable<string> ReadStory()
+    {
+        string[] buttons = { "Plot1/Mask", "Plot2/Mask", "Plot3/Mask", "Plot4/Mask", "Plot5/LabelBG", "Plot6/Mask", "Plot7/CloseBtn" };
+        for (int round = 0; round < 6; round++)
+            foreach (var b in buttons) yield return "click PlotPanel(Clone)/" + b;
+        yield return "wait 2";
+    }
+
+    static string[] Script(params IEnumerable<string>[] parts)
+    {
+        var all = new List<string>();
+        foreach (var p in parts) all.AddRange(p);
+        return all.ToArray();
+    }
+
+    [Fact]
+    public void RegisterThenLogInShowsTheServerList()
+    {
+        var output = Game.Play(Game.NewDataFolder(), Script(Register, LogIn("secret1"), new[] { "show UI Root/Start/ServerPanel" }));
+        Assert.Contains("[注册成功，请登录！！]", output);
+        Assert.Contains("ServerName [圣武大陆]", output);
+    }
+
+    [Fact]
+    public void AccountMistakesAreRefusedWithTheirTips()
+    {
+        var output = Game.Play(Game.NewDataFolder(), Script(
+            new[] { "wait 3", "click UI Root/Start/Login/RegistButton", "click UI Root/registBorder(Clone)/RegistButton", "show" },
+            new[] { "click UI Root/registBorder(Clone)/CloseBtn" }, Register,
+            new[] { "click UI Root/Start/Login/RegistButton" }, Register[2..],
+            LogIn("wrong"), new[] { "show", "scene" }));
+        Assert.Contains("[请输入正确的用户名和密码]", output);
+        Assert.Contains("[注册失败！！]", output);
+        Assert.Contains("[用户名密码错误！！]", output);
+        Assert.DoesNotContain("ServerName", output);
+    }
+
+    [Fact]
+    public void NewCharacterWatchesTheStoryThenTheTutorialStarts()
+    {
+        var output = Game.Play(Game.NewDataFolder(), Script(Register, LogIn("secret1"), NewCharacter,
+            new[] { "wait 3", "show PlotPanel(Clone)" }, ReadStory(), new[] { "scene" }));
+        Assert.Contains("[角色名不能小于3个字符]", output);
+        Assert.Contains("[千年之前，妖魔横行人间。]", output);
+        Assert.Equal("GameSceneTutorial", LastSceneLine(output));
+    }
+
+    [Fact]
+    public void TheSavedCharacterIsLoadedWhenTheClientStartsAgain()
+    {
+        var data = Game.NewDataFolder();
+        Game.Play(data, Script(Register, LogIn("secret1"), NewCharacter, ReadStory()));
+        var again = Game.Play(data, "wait 3", "click UI Root/Start/StartGame", "click UI Root/Start/Notice/NoticeBack", "wait 2", "scene");
+        Assert.DoesNotContain("createAva", again);
+        Assert.Equal("GameSceneTutorial", LastSceneLine(again));
+    }
+
+    static string LastSceneLine(string output)
+    {
+        var lines = output.Replace("\r", "").Split('\n');
+        for (int i = lines.Length - 1; i >= 0; i--)
+            if (lines[i] == "Start" || lines[i] == "GameSceneTutorial" || lines[i] == "WorldMap") return lines[i];
+        return "";
+    }
+}
