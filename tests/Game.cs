@@ -38,13 +38,17 @@ public static class Game
 
     /// <summary>Starts the game as its own program (the start program in host/), types the commands on its standard
     /// input and returns all it printed. The same data folder keeps the client's and the server's saves across starts.</summary>
-    public static string Play(string data, params string[] commands)
+    public static string Play(string data, params string[] commands) { return PlayWithServer(data, null, commands); }
+
+    /// <summary>As Play, with the game's server at serverUrl instead of the stand-in.</summary>
+    public static string PlayWithServer(string data, string serverUrl, params string[] commands)
     {
         var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
         var info = new ProcessStartInfo("dotnet", "\"" + host + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
         info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(data, "client");
         info.Environment["GAME_SERVER_DATA"] = Path.Combine(data, "server");
         info.Environment.Remove("GAME_SERVER_URL");
+        if (serverUrl != null) info.Environment["GAME_SERVER_URL"] = serverUrl;
         using (var p = Process.Start(info))
         {
             var output = p.StandardOutput.ReadToEndAsync();

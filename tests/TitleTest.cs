@@ -94,6 +94,13 @@ public class TitleTest
         Assert.Equal("GameSceneTutorial", LastSceneLine(again));
     }
 
+    [Fact]
+    public void AServerThatDoesNotAnswerOffersARetry()
+    {
+        var output = Game.PlayWithServer(Game.NewDataFolder(), "http://127.0.0.1:9/", "wait 3", "show Dailog(Clone)");
+        Assert.Contains("text [服务器忙是否重试？]", output);
+    }
+
     static string LastSceneLine(string output)
     {
         var lines = output.Replace("\r", "").Split('\n');
