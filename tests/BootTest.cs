@@ -41,6 +41,18 @@ public class BootTest
     }
 
     [Fact]
+    public void DialogButtonsCloseTheDialogAndCallBack()
+    {
+        Game.Run();
+        string answer = null;
+        Singleton<Globals>.Instance.MStarter.ShowYesNoDialog("continue?", () => answer = "yes", () => answer = "no");
+        Assert.Contains("Prompt [continue?]", Game.Run("show Canvas"));
+        Game.Run("click Canvas/DlgPrefab(Clone)/NoBtn");
+        Assert.Equal("no", answer);
+        Assert.DoesNotContain("continue?", Game.Run("show Canvas"));
+    }
+
+    [Fact]
     public void PlatformSettingPicksTheProxyAndItsCallsReachTheDevice()
     {
         Game.Run();
