@@ -1,4 +1,4 @@
-// Stand-in for Behavior Designer's stock tasks trees use: Sequence, Selector, Parallel, Repeater, Inverter, ReturnSuccess, ReturnFailure, Wait.
+// Stand-in for Behavior Designer's stock tasks trees use: Sequence, Selector, Parallel, Repeater, Inverter, ReturnSuccess, ReturnFailure, Wait, and the Animator's SetTrigger and SetBool.
 using UnityEngine;
 
 namespace BehaviorDesigner.Runtime.Tasks
@@ -115,5 +115,37 @@ namespace BehaviorDesigner.Runtime.Tasks
         }
 
         public override void OnReset() { waitTime = 1f; randomWait = false; randomWaitMin = 1f; randomWaitMax = 1f; }
+    }
+}
+
+namespace BehaviorDesigner.Runtime.Tasks.Basic.UnityAnimator
+{
+    [TaskDescription("Sets a trigger parameter of the Animator (of targetGameObject, else the tree's own object). Returns success.")]
+    public class SetTrigger : Action
+    {
+        public SharedGameObject targetGameObject;
+        public SharedString paramaterName;
+
+        public override TaskStatus OnUpdate()
+        {
+            var go = targetGameObject == null || targetGameObject.Value == null ? gameObject : targetGameObject.Value;
+            go.GetComponent<Animator>().SetTrigger(paramaterName.Value);
+            return TaskStatus.Success;
+        }
+    }
+
+    [TaskDescription("Sets a bool parameter of the Animator (of targetGameObject, else the tree's own object). Returns success.")]
+    public class SetBool : Action
+    {
+        public SharedGameObject targetGameObject;
+        public SharedString paramaterName;
+        public SharedBool boolValue;
+
+        public override TaskStatus OnUpdate()
+        {
+            var go = targetGameObject == null || targetGameObject.Value == null ? gameObject : targetGameObject.Value;
+            go.GetComponent<Animator>().SetBool(paramaterName.Value, boolValue.Value);
+            return TaskStatus.Success;
+        }
     }
 }

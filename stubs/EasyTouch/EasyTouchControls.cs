@@ -113,10 +113,13 @@ public abstract class ETCBase : MonoBehaviour
     }
 }
 
-/// <summary>A touch button; its axisName (default: the object's name) is what ETCInput.GetButton reads.</summary>
+/// <summary>A touch button; its axisName (default: the object's name) is what ETCInput.GetButton reads.
+/// onDown fires when a press shows on it, onUp when it is released.</summary>
 public class ETCButton : ETCBase
 {
     public string axisName = "";
+    public UnityEngine.Events.UnityEvent onDown = new UnityEngine.Events.UnityEvent();
+    public UnityEngine.Events.UnityEvent onUp = new UnityEngine.Events.UnityEvent();
     public Sprite normalSprite;
     public Sprite pressedSprite;
 
@@ -133,6 +136,7 @@ public class ETCButton : ETCBase
         bool pressed = ETCInput.IsHeld(name);
         if (pressed == shownPressed) return;
         shownPressed = pressed;
+        if (pressed) onDown.Invoke(); else onUp.Invoke();
         var image = GetComponent<Image>();
         var sprite = pressed ? pressedSprite : normalSprite;
         if (image != null && sprite != null) image.sprite = sprite;

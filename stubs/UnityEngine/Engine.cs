@@ -75,12 +75,12 @@ namespace UnityEngine
             Time.Advance(Step);
             var live = behaviours.ToArray();
             foreach (var mb in live) if (Runs(mb)) StartIfNeeded(mb);
-            foreach (var mb in live) if (Runs(mb)) Messages.Call(mb, "FixedUpdate", null, false);
+            foreach (var mb in live) if (Runs(mb) && mb.started) Messages.Call(mb, "FixedUpdate", null, false);
             Physics2D.Simulate();
             Resume(live, Coroutine.Wake.FixedUpdate);
             Input.BeginFrame();
             foreach (var mb in live) if (Runs(mb)) StartIfNeeded(mb);
-            foreach (var mb in live) if (Runs(mb)) Messages.Call(mb, "Update", null, false);
+            foreach (var mb in live) if (Runs(mb) && mb.started) Messages.Call(mb, "Update", null, false);   // one activated meanwhile starts first, next frame
             Resume(live, Coroutine.Wake.Frame);
             RunInvokes(live);
             RunTimers();
