@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             var dst = new GameObject(src.name, true)
             {
-                tag = src.tag, layer = src.layer, activeSelfFlag = src.activeSelfFlag, placeholder = src.placeholder, sceneName = Engine.activeScene
+                tag = src.tag, layer = src.layer, activeSelfFlag = src.activeSelfFlag, placeholder = src.placeholder, absent = src.absent, sceneName = Engine.activeScene
             };
             if (src.transform.GetType() != typeof(Transform)) dst.ReplaceTransform(src.transform.GetType());
             map[src] = dst;

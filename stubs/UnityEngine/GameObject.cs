@@ -15,6 +15,8 @@ namespace UnityEngine
         internal bool dontDestroy;
         /// <summary>Stands for missing scene or prefab content (lenient, see DESIGN.md).</summary>
         internal bool placeholder;
+        /// <summary>Types the layout says this placeholder lacks ("-Type"): GetComponent answers null for them.</summary>
+        internal HashSet<Type> absent;
         /// <summary>A loaded prefab: not in any scene, gets no messages.</summary>
         internal bool isAsset;
         /// <summary>The layout's scene this object was made for (roots only matter).</summary>
@@ -97,7 +99,8 @@ namespace UnityEngine
         {
             foreach (var c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+                && (absent == null || !absent.Contains(type)))
                 return AddComponent(type);
             return null;
         }
