@@ -15,7 +15,7 @@ namespace Spine.Unity
         public float timeScale = 1f;
         public float defaultDuration = 1f;   // seconds an animation lasts unless listed below
         public string[] animationDurations;  // "animation=seconds"
-        public string[] attachmentKeys;      // "animation:slot=attachment", shown while that animation plays
+        public string[] attachmentKeys;      // "animation[@from-to]:slot=attachment", shown while that animation plays (from..to of its length)
         public string[] setupAttachments;    // "slot=attachment"
 
         public event UpdateBonesDelegate UpdateLocal, UpdateWorld, UpdateComplete;
@@ -52,14 +52,23 @@ namespace Spine.Unity
                     int colon = key.IndexOf(':');
                     if (colon < 0 || !Split(key.Substring(colon + 1), out slot, out attachment)) continue;
                     anim = key.Substring(0, colon).Trim();
-                    if (IsPlaying(anim)) sk.FindSlot(slot).keyed = attachment;
+                    float from = 0f, to = 1f;
+                    int at = anim.IndexOf('@');
+                    if (at >= 0)
+                    {
+                        var window = anim.Substring(at + 1).Split('-');
+                        from = float.Parse(window[0], System.Globalization.CultureInfo.InvariantCulture);
+                        to = float.Parse(window[1], System.Globalization.CultureInfo.InvariantCulture);
+                        anim = anim.Substring(0, at);
+                    }
+                    if (IsPlaying(anim, from, to)) sk.FindSlot(slot).keyed = attachment;
                 }
             if (UpdateLocal != null) UpdateLocal(this);
             if (UpdateWorld != null) UpdateWorld(this);
             if (UpdateComplete != null) UpdateComplete(this);
         }
 
-        protected virtual bool IsPlaying(string animationName)
+        protected virtual bool IsPlaying(string animationName, float from, float to)
         {
             return state.IsPlaying(animationName);
         }
@@ -108,10 +117,12 @@ public class SkeletonAnimator : Spine.Unity.SkeletonRenderer
 {
     [NonSerialized] Animator animator;
 
-    protected override bool IsPlaying(string animationName)
+    protected override bool IsPlaying(string animationName, float from, float to)
     {
-        if (base.IsPlaying(animationName)) return true;
+        if (base.IsPlaying(animationName, from, to)) return true;
         if (animator == null) animator = GetComponent<Animator>();
-        return animator != null && animator.GetCurrentAnimatorStateInfo(0).IsName(animationName);
+        if (animator == null) return false;
+        var info = animator.GetCurrentAnimatorStateInfo(0);
+        return info.IsName(animationName) && info.normalizedTime >= from && info.normalizedTime <= to;
     }
 }

@@ -11,14 +11,23 @@ namespace UnityEngine
     {
         internal class State { public string name; public float length = 1f; public bool loop; public string next; }
         internal readonly List<State> states = new List<State>();
-        internal readonly List<KeyValuePair<string, string>> rules = new List<KeyValuePair<string, string>>();
+        internal class Rule { public string param, value, from, to; }
+        internal readonly List<Rule> rules = new List<Rule>();
         internal readonly List<string> behaviours = new List<string>();
 
         internal void ParseLine(string text)
         {
             var w = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (w[0] == "behaviour") behaviours.Add(w[1]);
-            else if (w[0] == "on") rules.Add(new KeyValuePair<string, string>(w[1], w[3]));
+            else if (w[0] == "on")
+            {
+                int eq = w[1].IndexOf('=');
+                rules.Add(new Rule
+                {
+                    param = eq < 0 ? w[1] : w[1].Substring(0, eq), value = eq < 0 ? null : w[1].Substring(eq + 1),
+                    from = w[2] == "in" ? w[3] : null, to = w[w.Length - 1]
+                });
+            }
             else if (w[0] == "state")
             {
                 var s = new State { name = w[1] };
@@ -140,11 +149,11 @@ namespace UnityEngine
             EnsureState();
             foreach (var r in mController.rules)
             {
-                int eq = r.Key.IndexOf('=');
-                bool hit = eq < 0 ? r.Key == name && value == null : r.Key.Substring(0, eq) == name && r.Key.Substring(eq + 1) == value;
-                if (!hit) continue;
-                parameters.Remove(value == null ? name : "");
-                var s = mController.Get(r.Value);
+                if (r.param != name || r.value != value || (r.from != null && r.from != current.name)) continue;
+                // a trigger is used up; a parameter's transition does not enter the state it is already in
+                if (value == null) parameters.Remove(name);
+                else if (current.name == r.to) return;
+                var s = mController.Get(r.to);
                 if (s != null) Enter(s);
                 return;
             }

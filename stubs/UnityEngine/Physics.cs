@@ -18,7 +18,7 @@ namespace UnityEngine
             get
             {
                 var s = transform.lossyScale;
-                var c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0f);
+                var c = transform.TransformPoint(new Vector3(offset.x, offset.y, 0f));
                 return new Bounds(c, new Vector3(Mathf.Abs(Size.x * s.x), Mathf.Abs(Size.y * s.y), 0f));
             }
         }
