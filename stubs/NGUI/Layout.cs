@@ -3,16 +3,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Lays its children out in cells, in sibling order, from its origin rightwards and downwards.
-public class UIGrid : MonoBehaviour
+// What UIGrid and UITable share: the children they lay out, at Start and when repositionNow is set.
+public abstract class UIWidgetContainer : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public bool hideInactive = false;
+    public bool hideInactive;
     public bool repositionNow = false;
 
     void Start() { Reposition(); }
@@ -35,13 +29,27 @@ public class UIGrid : MonoBehaviour
         return list;
     }
 
+    public abstract void Reposition();
+}
+
+// Lays its children out in cells, in sibling order, from its origin rightwards and downwards.
+public class UIGrid : UIWidgetContainer
+{
+    public enum Arrangement { Horizontal, Vertical }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine = 0;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+
+
     public Transform GetChild(int index)
     {
         List<Transform> list = GetChildList();
         return index >= 0 && index < list.Count ? list[index] : null;
     }
 
-    public void Reposition()
+    public override void Reposition()
     {
         int x = 0, y = 0;
         foreach (Transform t in GetChildList())
@@ -57,37 +65,18 @@ public class UIGrid : MonoBehaviour
 }
 
 // Lays its children out by their widgets' sizes, in columns (0 = one row), top-left aligned in each cell.
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
+    public UITable() { hideInactive = true; }
+
     public enum Direction { Down, Up }
 
     public int columns = 0;
     public Direction direction = Direction.Down;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
-    public bool repositionNow = false;
 
-    void Start() { Reposition(); }
 
-    void Update()
-    {
-        if (!repositionNow) return;
-        repositionNow = false;
-        Reposition();
-    }
-
-    public List<Transform> GetChildList()
-    {
-        var list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        return list;
-    }
-
-    public void Reposition()
+    public override void Reposition()
     {
         List<Transform> list = GetChildList();
         int n = list.Count;
