@@ -1,5 +1,5 @@
 // The console: the player's screen and touch. Boots the engine stand-in and runs the commands of DESIGN.md:
-// frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, show [PATH], scene,
+// frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, drag X1 X2, show [PATH], scene,
 // pause and resume (the app sent to the background and back), quit.
 using System;
 using System.Globalization;
@@ -58,6 +58,7 @@ public class GameConsole
                 case "type": Type(rest); break;
                 case "hold": Hold(rest); return true;
                 case "axis": Axis(rest); break;
+                case "drag": Drag(rest); return true;
                 case "pause": Engine.ApplicationPause(true); break;
                 case "resume": Engine.ApplicationPause(false); break;
                 case "quit": return false;
@@ -161,7 +162,25 @@ public class GameConsole
         Input.SetAxis(p[0], Float(p[1]));
     }
 
-    /// <summary>The active objects under PATH (all scene roots when empty), each with what it shows.</summary>
+    /// <summary>A swipe: the finger (mouse button 0) goes down at x X1, moves to X2 over half a second, comes up.</summary>
+    static void Drag(string rest)
+    {
+        var p = rest.Split(' ');
+        float from = Float(p[0]), to = Float(p[1]);
+        int steps = Mathf.CeilToInt(0.5f / Engine.Step);
+        Input.SetMousePosition(new Vector3(from, 0f, 0f));
+        Input.Set("mouse0", true);
+        for (int i = 1; i <= steps; i++)
+        {
+            Engine.Frames(1);
+            Input.SetMousePosition(new Vector3(from + (to - from) * i / steps, 0f, 0f));
+        }
+        Engine.Frames(1);
+        Input.Set("mouse0", false);
+        Engine.Frames(FramesAfterCommand);
+    }
+
+    /// <summary>The active objects under PATH (all scene roots when empty), each with where it is (when moved) and what it shows.</summary>
     public static string Show(string path)
     {
         var sb = new StringBuilder();
@@ -174,6 +193,7 @@ public class GameConsole
     {
         if (!t.gameObject.activeInHierarchy) return;
         sb.Append(' ', depth * 2).Append(t.name);
+        if (t.localPosition != Vector3.zero) sb.Append(" @(").Append(t.localPosition.x.ToString("0.#", CultureInfo.InvariantCulture)).Append(", ").Append(t.localPosition.y.ToString("0.#", CultureInfo.InvariantCulture)).Append(')');
         foreach (var label in t.GetComponents<UILabel>()) if (label.enabled) sb.Append(" [").Append(label.text).Append(']');
         foreach (var sprite in t.GetComponents<UISprite>()) if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" <").Append(sprite.spriteName).Append('>');
         foreach (var text in t.GetComponents<UnityEngine.UI.Text>()) if (text.enabled) sb.Append(" [").Append(text.text).Append(']');
