@@ -1,57 +1,9 @@
 // J2 login, J3 new character and story, J33 save and reload: the title screen in scene Start, with the server stand-in.
-using System.Collections.Generic;
 using Xunit;
+using static Journeys;
 
 public class TitleTest
 {
-    static readonly string[] Register =
-    {
-        "wait 3",
-        "click UI Root/Start/Login/RegistButton",
-        "type UI Root/registBorder(Clone)/name alice",
-        "type UI Root/registBorder(Clone)/pwd secret1",
-        "click UI Root/registBorder(Clone)/RegistButton",
-        "show Tips(Clone)",
-    };
-
-    static string[] LogIn(string password)
-    {
-        return new[]
-        {
-            "type UI Root/Start/username alice",
-            "type UI Root/Start/password " + password,
-            "click UI Root/Start/Login/LoginButton",
-        };
-    }
-
-    static readonly string[] NewCharacter =
-    {
-        "click UI Root/Start/StartGame",
-        "click UI Root/Start/Notice/NoticeBack",
-        "type UI Root/Start/createAva/username ab",
-        "click UI Root/Start/createAva/ok",
-        "show Tips(Clone)",
-        "click UI Root/Start/createAva/RandomBtn",
-        "wait 2",
-        "click UI Root/Start/createAva/ok",
-    };
-
-    /// <summary>Reads the story through: whichever of the seven plot layouts shows, its button goes on.</summary>
-    static IEnumerable<string> ReadStory()
-    {
-        string[] buttons = { "Plot1/Mask", "Plot2/Mask", "Plot3/Mask", "Plot4/Mask", "Plot5/LabelBG", "Plot6/Mask", "Plot7/CloseBtn" };
-        for (int round = 0; round < 6; round++)
-            foreach (var b in buttons) yield return "click PlotPanel(Clone)/" + b;
-        yield return "wait 2";
-    }
-
-    static string[] Script(params IEnumerable<string>[] parts)
-    {
-        var all = new List<string>();
-        foreach (var p in parts) all.AddRange(p);
-        return all.ToArray();
-    }
-
     [Fact]
     public void RegisterThenLogInShowsTheServerList()
     {
@@ -81,7 +33,7 @@ public class TitleTest
             new[] { "wait 3", "show PlotPanel(Clone)" }, ReadStory(), new[] { "scene" }));
         Assert.Contains("[角色名不能小于3个字符]", output);
         Assert.Contains("[千年之前，妖魔横行人间。]", output);
-        Assert.Equal("GameSceneTutorial", LastSceneLine(output));
+        Assert.Equal("GameSceneTutorial", LastScene(output));
     }
 
     [Fact]
@@ -91,7 +43,7 @@ public class TitleTest
         Game.Play(data, Script(Register, LogIn("secret1"), NewCharacter, ReadStory()));
         var again = Game.Play(data, "wait 3", "click UI Root/Start/StartGame", "click UI Root/Start/Notice/NoticeBack", "wait 2", "scene");
         Assert.DoesNotContain("createAva", again);
-        Assert.Equal("GameSceneTutorial", LastSceneLine(again));
+        Assert.Equal("GameSceneTutorial", LastScene(again));
     }
 
     [Fact]
@@ -99,13 +51,5 @@ public class TitleTest
     {
         var output = Game.PlayWithServer(Game.NewDataFolder(), "http://127.0.0.1:9/", "wait 3", "show Dailog(Clone)");
         Assert.Contains("text [服务器忙是否重试？]", output);
-    }
-
-    static string LastSceneLine(string output)
-    {
-        var lines = output.Replace("\r", "").Split('\n');
-        for (int i = lines.Length - 1; i >= 0; i--)
-            if (lines[i] == "Start" || lines[i] == "GameSceneTutorial" || lines[i] == "WorldMap") return lines[i];
-        return "";
     }
 }

@@ -69,7 +69,15 @@ namespace UnityEngine
         static readonly List<Animator> all = new List<Animator>();
         RuntimeAnimatorController mController;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        StateMachineBehaviour[] smbs = new StateMachineBehaviour[0];
+        [NonSerialized] StateMachineBehaviour[] mSmbs;   // each Animator (and each clone) has its own, as in Unity
+        StateMachineBehaviour[] smbs
+        {
+            get
+            {
+                return mSmbs ?? (mSmbs = mController == null ? new StateMachineBehaviour[0]
+                    : mController.behaviours.Select(n => (StateMachineBehaviour)ScriptableObject.CreateInstance(Engine.FindType(n))).ToArray());
+            }
+        }
         RuntimeAnimatorController.State current;
         float stateTime;
 
@@ -83,9 +91,7 @@ namespace UnityEngine
             get { return mController; }
             set
             {
-                mController = value; current = null;
-                smbs = value == null ? new StateMachineBehaviour[0]
-                    : value.behaviours.Select(n => (StateMachineBehaviour)ScriptableObject.CreateInstance(Engine.FindType(n))).ToArray();
+                mController = value; current = null; mSmbs = null;
             }
         }
         public bool isInitialized { get { return mController != null; } }
