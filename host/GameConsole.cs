@@ -97,12 +97,16 @@ public class GameConsole
     static Transform Walk(Transform t, string[] names, int i)
     {
         if (i == names.Length) return t;
+        // "Name#N": the Nth active child of that name (rows of a list share one name)
+        string name = names[i]; int nth = 0, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
         for (int c = 0; c < t.childCount; c++)
         {
             var child = t.GetChild(c);
-            if (child.name != names[i] || !child.gameObject.activeInHierarchy) continue;
+            if (child.name != name || !child.gameObject.activeInHierarchy) continue;
+            if (nth > 1) { nth--; continue; }
             var found = Walk(child, names, i + 1);
-            if (found != null) return found;
+            if (found != null || nth == 1) return found;
         }
         return null;
     }

@@ -742,6 +742,16 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
         selfData.GetRoleInfo().ResetCurrentPro();
         UpdateRoleSkillPro();
 
+        // 上次登录（服务器时间）不是今天：新的一天（内功次数在其重置时刻之后），跨月则新的一月
+        System.DateTime pre = GameTimer.CreateServerDataTime(tempLoginTime), today = GameTimer.GetServerDataTime();
+        if (tempLoginTime > 0 && pre.Date != today.Date)
+        {
+            if (pre.Month != today.Month || pre.Year != today.Year)
+                ResetMonthSys();
+            ResetDaySys();
+            ResetHourSys(GameConfig.RESET_INFORCE_TIME);
+        }
+        SetPreLoginTime(GameTimer.getTime());
     }
 
     ObscuredInt SevenCount;

@@ -180,6 +180,12 @@ class GameServer
                 return Ev("onSvrStatus", new JsonObject { ["svrName"] = S(store.server["svrName"]), ["status"] = L(store.server["status"]) });
             case "timestamp":
                 return Ev("onTimestamp", new JsonObject { ["timestamp"] = now });
+            case "signConfig":
+                {
+                    // the month's sign-in rewards, a day each: [item id, count] in world.json
+                    var days = world["signRewards"].AsArray();
+                    return Ev("onSignConfig", new JsonArray(days.Select((d, i) => (JsonNode)new JsonObject { ["_id"] = i + 1, ["Prop"] = L(d[0]), ["Number"] = L(d[1]) }).ToArray()));
+                }
             case "reqAvatarList":
                 {
                     var list = new JsonArray();

@@ -193,6 +193,11 @@ public class BatNet : Singleton<BatNet>
     {
         Send(Command.ECTYPE, callback, true);
     }
+
+    public void SignConfig(Action<ResponsePackage> callback)
+    {
+        Send(Command.SIGNCONFIG, callback, true);
+    }
     #endregion
 
     #region 排行 活动

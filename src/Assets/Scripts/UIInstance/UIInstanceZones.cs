@@ -89,7 +89,7 @@ public class UIInstanceZones : ButtonInterface
 		case "Item4":
 		case "Item5":
 			LevelConfig level = n.GetComponent<InstanceZonesReward>().GetLevelConfig();
-			if(Singleton<PlayerData>.Instance.GetTeamBatCount()[(int)level.MapID - 201] < 0) {
+			if(Singleton<PlayerData>.Instance.GetTeamBatCount()[(int)level.MapID - 201] <= 0) {
 				TipTools.ShowTip("已达到每日最高挑战次数", 2f);
 				return;
 			}
@@ -115,8 +115,9 @@ public class UIInstanceZones : ButtonInterface
 		case "ThreeStarsBtn":
 			LevelConfig itemlevel = n.transform.parent.GetComponent<InstanceZonesReward>().GetLevelConfig();
 			threeStarInfo = Singleton<PlayerData>.Instance.GetlevelById(itemlevel._id);
-			if(Singleton<PlayerData>.Instance.GetTeamBatCount()[(int)itemlevel.MapID - 201] < 0) {
+			if(Singleton<PlayerData>.Instance.GetTeamBatCount()[(int)itemlevel.MapID - 201] <= 0) {
 				TipTools.ShowTip("已达到每日最高挑战次数", 2f);
+				return;
 			}
 			if(Singleton<PlayerData>.Instance.GetVip() > 1 || Singleton<PlayerData>.Instance.selfData.GetLv() >= GameConfig.OPEN_TEAM_LV) {
 				if(Singleton<PlayerData>.Instance.selfData.GetRoleInfo().GetLv(false) < itemlevel.OpenLv){

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class SignRewardPanelState : FSMState
@@ -15,12 +16,33 @@ public class SignRewardPanelState : FSMState
         switch (state)
         {
             case INIT:
+                // the month's rewards come from the server (signConfig) the first time
+                if (PlayerData.Instance.GetSignInfo().GetRewardList() == null)
+                {
+                    BatNet.Instance.SignConfig(GetSignConfig);
+                    state = WAITCON;
+                    break;
+                }
+                state = LOADING;
+                break;
+            case LOADING:
                 gameObject = PrefabManager.instance.CreateObject("SignRewardPanel", world.GetUIRoot());
                 ui = gameObject.GetComponent<UISignRewardPanel>();
                 ui.Init(ReProc);
                 state = RUN;
                 break;
         }
+    }
+
+    void GetSignConfig(ResponsePackage rp)
+    {
+        List<ItemInfo> list = new List<ItemInfo>();
+        foreach (SignConfigData d in rp.GetResData<List<SignConfigData>>())
+        {
+            list.Add(new ItemInfo(d.Prop, d.Number, true, true));
+        }
+        PlayerData.Instance.GetSignInfo().SetRewardList(list);
+        state = LOADING;
     }
 
     public void ReProc()
