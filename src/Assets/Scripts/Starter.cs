@@ -214,7 +214,9 @@ public class Starter : MonoBehaviour {
 
     public void payResult(int code)
     {
-        
+        UIRechargeStorePanel store = FindObjectOfType<UIRechargeStorePanel>();
+        if (store != null)
+            store.PurchaseDone(code.ToString());
     }
 
     IEnumerator SaveTimer()

@@ -36,7 +36,6 @@ public class UIRechargeStorePanel : ButtonInterface
         int num = pays[index].PayDia + pays[index].DonateDia;
         if (Singleton<PlayerData>.Instance.GetFirstPay(index) && index != 0)
         {
-            Singleton<PlayerData>.Instance.SetFirstPay(index);
             num += pays[index].FirstDonateDia;
         }
 

@@ -66,6 +66,7 @@ public class OpenServiceAward1 : ButtonInterface
                         if (i != 5 && Singleton<PlayerData>.Instance.selfData.GetLv() >= Levels[i])
                         {
                             items.Add(new ItemInfo((int)GameConfig.DAIMOND_ITEMID, (int)GameConfig.GetDaimond(awards[i]), true, true));
+                            Singleton<PlayerData>.Instance.AddDaimond((int)GameConfig.GetDaimond(awards[i]));
                             Singleton<PlayerData>.Instance.GetDynParty().SetUpgradeReward(i);
                         }
                     }

@@ -30,11 +30,13 @@ public class UIEnergyPanel : ButtonInterface
             case "OKBtn":
                 if(Singleton<PlayerData>.Instance.GetPowerInfo().GetRemaningBuyCount() > 0)
                 {
+                    int count = Singleton<PlayerData>.Instance.GetPowerInfo().GetRemaningBuyCount();
                     Singleton<PlayerData>.Instance.GetPowerInfo().BuyPower();
 
                     Refresh();
 
-                    TipTools.ShowTip("购买成功！", 2f);
+                    if (Singleton<PlayerData>.Instance.GetPowerInfo().GetRemaningBuyCount() < count)
+                        TipTools.ShowTip("购买成功！", 2f);
                 }
                 else
                 {

@@ -1,0 +1,30 @@
+// J16 item shop: a purchase refused when short, one paid for with gold, and the refresh's rising price.
+using Xunit;
+using static Journeys;
+
+public class ShopTest
+{
+    [Fact]
+    public void AnItemIsRefusedWhenShortBoughtWithGoldAndTheRefreshPriceRises()
+    {
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/Map/Shop", "wait 1",
+            "click UI Root/ShopPanel(Clone)/ShopItems/ShopItem", "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn", "show Tips(Clone)",
+            "click UI Root/ShopPanel(Clone)/GoldAddBtn", "click UI Root/DiamondToGold(Clone)/BuyBtn", "click UI Root/DiamondToGold(Clone)/BuyBtn",
+            "click UI Root/DiamondToGold(Clone)/CloseBtn",
+            "click UI Root/ShopPanel(Clone)/ShopItems/ShopItem", "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn", "wait 1",
+            "show UI Root/ShopPanel(Clone)/EquipCompose(Clone)", "click UI Root/ShopPanel(Clone)/EquipCompose(Clone)/EquipComposeBtn",
+            "show UI Root/ShopPanel(Clone)/GoldLabel",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "show UI Root/ShopPanel(Clone)/RefreshPanel",
+            "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn", "show UI Root/ShopPanel(Clone)/DiamondLabel",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn", "show Dailog(Clone)",
+        }));
+        Assert.Contains("label [金币不足]", output);
+        Assert.Contains("NameLabel [[0dfaff]技能石[-] [DEDA78]X 8[-]]", output);   // 16000 gold of the 22000 traded for
+        Assert.Contains("GoldLabel [6000]", output);
+        Assert.Contains("Label [刷新需要耗费50钻石]", output);
+        Assert.Contains("DiamondLabel [30]", output);                              // 100 - 20 for gold - 50
+        Assert.Contains("text [钻石不足，请充值钻石!]", output);
+    }
+}
