@@ -1,6 +1,7 @@
 // The console: the player's screen and touch. Boots the engine stand-in and runs the commands of DESIGN.md:
 // frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, drag X1 X2, show [PATH], scene,
-// pause and resume (the app sent to the background and back), quit.
+// pause and resume (the app sent to the background and back), quit; and drop PATH TARGET: NGUI's drag and drop, the object
+// at PATH pressed, dragged a few frames, then released over TARGET (UICamera.hoveredObject), as UIDragDropItem needs.
 using System;
 using System.Globalization;
 using System.IO;
@@ -59,6 +60,7 @@ public class GameConsole
                 case "hold": Hold(rest); return true;
                 case "axis": Axis(rest); break;
                 case "drag": Drag(rest); return true;
+                case "drop": Drop(rest); return true;
                 case "pause": Engine.ApplicationPause(true); break;
                 case "resume": Engine.ApplicationPause(false); break;
                 case "quit": return false;
@@ -181,6 +183,29 @@ public class GameConsole
         }
         Engine.Frames(1);
         Input.Set("mouse0", false);
+        Engine.Frames(FramesAfterCommand);
+    }
+
+    /// <summary>Drag and drop through NGUI's messages: press on PATH, drag it a few frames, release with TARGET hovered.
+    /// Both paths may hold spaces: the split is the space where both name active objects.</summary>
+    static void Drop(string rest)
+    {
+        GameObject go = null, target = null;
+        for (int sp = rest.IndexOf(' '); sp > 0 && target == null; sp = rest.IndexOf(' ', sp + 1))
+        {
+            go = Find(rest.Substring(0, sp));
+            target = go == null ? null : Find(rest.Substring(sp + 1));
+        }
+        if (target == null) throw new ArgumentException("no active objects in " + rest);
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        for (int i = 0; i < 5; i++)
+        {
+            go.SendMessage("OnDrag", new Vector2(0f, 20f), SendMessageOptions.DontRequireReceiver);
+            Engine.Frames(1);
+        }
+        UICamera.hoveredObject = target;
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        UICamera.hoveredObject = null;
         Engine.Frames(FramesAfterCommand);
     }
 

@@ -375,7 +375,7 @@ public class LuckDrawInfo
 
             if (randWeight == weigth)
             {
-                index = i;
+                index = i + 1;
                 break;
             }
         }
@@ -410,7 +410,7 @@ public class LuckDrawInfo
 
                 if (weigth > randWeight)
                 {
-                    index = i - 1;
+                    index = i;
                     break;
                 }
             }
