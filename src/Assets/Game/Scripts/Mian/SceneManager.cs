@@ -302,7 +302,7 @@ public class SceneManager : MonoBehaviour
     {
         isGenerating = true;
 
-        for (int i = 0; i <= bmc.EnemyIDValue.ListCount(); i++)
+        for (int i = 1; i <= bmc.EnemyIDValue.ListCount(); i++)
         {
             MonsterConfig monsterConfg = GameDB.GetMonsterConfig((int)bmc.EnemyIDValue.GetValue(i));
             bool isBoss = false;
