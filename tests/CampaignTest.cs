@@ -10,7 +10,7 @@ public class CampaignTest
     const string Panel = "UI Root/BattlePanel(Clone)/";
 
     /// <summary>The guided way from the hub to level 1-1's challenge.</summary>
-    static readonly string[] ToLevel1 =
+    internal static readonly string[] ToLevel1 =
     {
         "click UI Root/SevenDaySignPanel(Clone)/BackBtn",
         "click UI Root/Battle", "wait 1",
@@ -20,7 +20,7 @@ public class CampaignTest
     };
 
     /// <summary>Face left and attack, face right and attack, walk on: each wave comes as the player walks a screen right.</summary>
-    static IEnumerable<string> Fight(int rounds)
+    internal static IEnumerable<string> Fight(int rounds)
     {
         for (int i = 0; i < rounds; i++)
             foreach (var c in new[] { "axis Horizontal -1", "frames 2", "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "frames 2",
@@ -29,7 +29,7 @@ public class CampaignTest
         yield return "wait 5";
     }
 
-    static readonly string[] Won = { "click UI Root/GameOverScore(Clone)/MerPuzzlePanel/Close", "show UI Root/GameOverScore(Clone)" };
+    internal static readonly string[] Won = { "click UI Root/GameOverScore(Clone)/MerPuzzlePanel/Close", "show UI Root/GameOverScore(Clone)" };
 
     [Fact]
     public void ALevelEnteredFromTheCampaignMapIsWonAndItsStarsAndRewardsAreSaved()
