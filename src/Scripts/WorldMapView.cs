@@ -199,7 +199,7 @@ public class WorldMapView : ButtonInterface
         }
         else
         {
-            if (bossTime > 0) bossTime -= Time.deltaTime;
+            if (bossTime > 0) bossTime = Mathf.Max(0, bossTime - Time.deltaTime);
             RedPoints[18].SetActive(false);
             if (needShowBossInfo)
             {
