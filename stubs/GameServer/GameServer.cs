@@ -92,6 +92,7 @@ class GameServer
         }
         long now = Now();
         store = new Store { server = (JsonObject)world["server"].DeepClone(), releaseTime = DayStart(now) };
+        if (world["keys"] != null) store.keys = JsonSerializer.Deserialize<Dictionary<string, RedeemKey>>(world["keys"].ToJsonString(), Options);
         int rank = 0;
         foreach (JsonObject seed in world["opponents"].AsArray())
         {
