@@ -48,8 +48,8 @@ public class UIArenaPanel : ButtonInterface {
 
     private void RunRankTimer() {
         DateTime now = GameTimer.GetServerDataTime();
-        DateTime NextTime = System.DateTime.Now.Date;
-        if (System.DateTime.Now.Hour > 21) {
+        DateTime NextTime = now.Date;
+        if (now.Hour >= 21) {
             NextTime = NextTime.AddDays(1);
             NextTime = NextTime.AddHours(21);
         }else {
