@@ -100,4 +100,37 @@ public class CampaignTest
         Assert.Contains("EnergyLabel [[DEDA78]108[-][DEDA78]/6]", output);
         Assert.Contains("GoldLabel [1200]", output);
     }
+
+    [Fact]
+    public void AMercenaryInTheLineUpFightsBesideThePlayer()
+    {
+        // the mercenary hint's drop puts 女剑客 (2Woman) in the line-up; in level 1-1, while the player stands still, she runs at
+        // the first wave (flower sticks only) and attacks it: her attack effect shows
+        var watch = Enumerable.Range(0, 12).SelectMany(_ => new[] { "wait 1", "show SceneManager/2Woman_Attack1(Clone)" });
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/MercenaryBtn", "wait 1",
+            "drop NewGamePanel(Clone)/HightLight/MercenaryIcon NewGamePanel(Clone)/HightLight/Mercenary1",
+            "click UI Root/MercenaryPanel(Clone)/BackBtn", "wait 1",
+        }, ToLevel1, new[] { "show UI Root/GameScenePanel/MercenaryIcons" }, watch));
+        Assert.Contains("Icon <2Woman>", output);   // her HUD icon
+        Assert.Contains("\n2Woman_Attack1(Clone) @", output);
+    }
+
+    [Fact]
+    public void AChipsSourceGoesToTheLevelThatDropsIt()
+    {
+        const string Equip = "UI Root/EquipPanel(Clone)/";
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/ExquipmentBtn", "wait 1",
+            "click " + Equip + "Weapon", "click " + Equip + "AdvancedBtn", "click " + Equip + "Advanced/ChipAddBtn", "wait 1",
+            "show " + Equip + "ClipPathway(Clone)", "click " + Equip + "ClipPathway(Clone)/ClipPathwayItems/ClipPathwayItem(Clone)#1/GoBtn", "wait 1",
+            "show " + Equip + "BattlePanel(Clone)/MapShows",
+        }));
+        Assert.Contains("TitleLabel [青铜武器碎片]", output);
+        Assert.Contains("NameLabel [精英1-7（精英关卡）]", output);
+        Assert.Contains("TitleLabel [1-1]", output);   // the level's page, its drops: the chip
+        Assert.Contains("NameLabel [[b9ff00]青铜武器碎片[-]]", output);
+    }
 }
