@@ -45,8 +45,14 @@ public static class Journeys
         yield return "wait 2";
     }
 
+    /// <summary>Quick presses of the attack button, one combo step each (a held button stalls once a monster's hit interrupts).</summary>
+    public static IEnumerable<string> Taps(int n)
+    {
+        for (int i = 0; i < n; i++) yield return "hold BtnAtk 0.1";
+    }
+
     /// <summary>The tutorial battle, step by step: walk, attack, a skill, fighting spirit, the summoned boss, the force seal.</summary>
-    public static readonly string[] Tutorial =
+    public static readonly string[] Tutorial = Script(new[]
     {
         "show UI Root/GameScenePanel/Tips",
         "axis Horizontal 1",
@@ -54,9 +60,10 @@ public static class Journeys
         "axis Horizontal 0",
         "show UI Root/GameScenePanel/Tips",
         "wait 2",
-        "hold BtnAtk 0.3",
+        "hold BtnAtk 0.1",
         "show UI Root/GameScenePanel/Tips",
-        "hold BtnAtk 2",
+    }, Taps(12), new[]
+    {
         "wait 0.5",
         "axis Horizontal 1",
         "wait 1",
@@ -73,7 +80,8 @@ public static class Journeys
         "click NewGamePanel(Clone)/HightLight/FightingSpiritBtn",
         "show UI Root/GameScenePanel/Tips",
         "wait 1",
-        "hold BtnAtk 1.5",
+    }, Taps(15), new[]
+    {
         "wait 1",
         "axis Horizontal 1",
         "axis Horizontal 0",
@@ -89,7 +97,7 @@ public static class Journeys
         "wait 2",
         "hold BtnAtk 2",
         "wait 5"
-    };
+    });
 
     /// <summary>Logging in again with the remembered account.</summary>
     public static readonly string[] Return = { "wait 3", "click UI Root/Start/StartGame", "wait 3" };
