@@ -1,4 +1,5 @@
-// J19 lucky draw: a free silver draw, then none until its timer is up; a diamond ten-draw refused when short.
+// J19 lucky draw: a free silver draw, then none until its timer is up; a diamond ten-draw (2570) refused when short
+// (a new player earns only 250 diamonds on day one, from the launch event; the rest takes days and starred campaign maps).
 using Xunit;
 using static Journeys;
 
