@@ -129,7 +129,7 @@ namespace UnityEngine
             if (arr != null)
             {
                 var na = Array.CreateInstance(type.GetElementType(), arr.Length);
-                for (int i = 0; i < arr.Length; i++) na.SetValue(CloneValue(arr.GetValue(i), null, map, depth + 1) ?? (arr.GetValue(i) is Object ? null : arr.GetValue(i)), i);
+                for (int i = 0; i < arr.Length; i++) na.SetValue(CloneValue(arr.GetValue(i), arr.GetValue(i), map, depth + 1), i);
                 return na;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
