@@ -40,8 +40,11 @@ public static class Game
     /// input and returns all it printed. The same data folder keeps the client's and the server's saves across starts.</summary>
     public static string Play(string data, params string[] commands) { return PlayWithServer(data, null, commands); }
 
+    /// <summary>As Play, with the server stand-in's clock starting at serverTime.</summary>
+    public static string PlayAt(string data, string serverTime, params string[] commands) { return PlayWithServer(data, null, commands, serverTime); }
+
     /// <summary>As Play, with the game's server at serverUrl instead of the stand-in.</summary>
-    public static string PlayWithServer(string data, string serverUrl, params string[] commands)
+    public static string PlayWithServer(string data, string serverUrl, string[] commands, string serverTime = null)
     {
         var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
         var info = new ProcessStartInfo("dotnet", "\"" + host + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
@@ -49,6 +52,7 @@ public static class Game
         info.Environment["GAME_SERVER_DATA"] = Path.Combine(data, "server");
         info.Environment.Remove("GAME_SERVER_URL");
         if (serverUrl != null) info.Environment["GAME_SERVER_URL"] = serverUrl;
+        if (serverTime != null) info.Environment["GAME_SERVER_TIME"] = serverTime;
         using (var p = Process.Start(info))
         {
             var output = p.StandardOutput.ReadToEndAsync();

@@ -49,7 +49,7 @@ public class TitleTest
     [Fact]
     public void AServerThatDoesNotAnswerOffersARetry()
     {
-        var output = Game.PlayWithServer(Game.NewDataFolder(), "http://127.0.0.1:9/", "wait 3", "show Dailog(Clone)");
+        var output = Game.PlayWithServer(Game.NewDataFolder(), "http://127.0.0.1:9/", new[] { "wait 3", "show Dailog(Clone)" });
         Assert.Contains("text [服务器忙是否重试？]", output);
     }
 }

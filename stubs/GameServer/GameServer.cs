@@ -662,7 +662,10 @@ class GameServer
     static JsonObject Code(string code, string msg) { return new JsonObject { ["code"] = code, ["msg"] = msg }; }
 
     static string NewId() { return Guid.NewGuid().ToString("N").Substring(0, 24); }
-    static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+    // GAME_SERVER_TIME (a date and time) sets the clock at the stand-in's start; it runs on from there.
+    static readonly long clockShift = Environment.GetEnvironmentVariable("GAME_SERVER_TIME") is string t
+        ? DateTimeOffset.Parse(t, CultureInfo.InvariantCulture).ToUnixTimeSeconds() - DateTimeOffset.UtcNow.ToUnixTimeSeconds() : 0;
+    static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockShift; }
     long Offset() { return L(world["utcOffsetHours"]) * 3600; }
     long DayStart(long t) { return t - (((t + Offset()) % 86400) + 86400) % 86400; }
     long Weekday(long t) { return (long)DateTimeOffset.FromUnixTimeSeconds(t + Offset()).DayOfWeek; }
