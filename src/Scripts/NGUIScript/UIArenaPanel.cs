@@ -44,6 +44,7 @@ public class UIArenaPanel : ButtonInterface {
         Singleton<BatNet>.Instance.GetArenaPlayer(GetPlayer);
         ArenaPlayerRank data = res.GetResData<ArenaPlayerRank>();
         RankNumLabel.text = data.svr_arenaRank.ToString();
+        Singleton<PlayerData>.Instance.selfData.svr_arenaRank = data.svr_arenaRank;
     }
 
     private void RunRankTimer() {
