@@ -38,6 +38,7 @@ public class UIWorldBossPanel : ButtonInterface
                 //神兽出现，角色入场开始战斗
                 Singleton<GameManager>.Instance.Revive();
                 Singleton<GameManager>.Instance.StoryContinue();
+                Invoke("TimeUp", GameConfig.WORLDBOSS_IN_TIME);
             }
         }
         else if (LosePanel.activeSelf)
@@ -59,6 +60,18 @@ public class UIWorldBossPanel : ButtonInterface
         LosePanel.SetActive(true);
         ReliveTimeLabel.text = GameTimer.GetTimeToString(Singleton<PlayerData>.Instance.GetReliveTime());
         RelivePriceLabel.text = Singleton<PlayerData>.Instance.boss.GetRelivePrice() + "";
+    }
+
+    /// <summary>
+    /// 战斗时间到，结算（神兽已被击杀时已结算）
+    /// </summary>
+    void TimeUp()
+    {
+        if (Singleton<GameManager>.Instance.EnemyList[0].isDie) return;
+        LosePanel.SetActive(false);
+        Singleton<GameManager>.Instance.Scene.gameScenePanel.GameWin();
+        Singleton<GameManager>.Instance.StoryPause();
+        Singleton<GameManager>.Instance.Scene.gameScenePanel.WorldBossGameWin(Singleton<PlayerData>.Instance.boss.GetSumHurt(), Singleton<PlayerData>.Instance.boss.GetMaxHurt());
     }
 
     void Relive()
