@@ -29,7 +29,8 @@ public static class Game
         if (console != null) return;
         var data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(data, "server"));
+        // its server holds a player after the tutorial (Journeys' alice) for the tests that play on the hub
+        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(Journeys.AfterTheTutorial(), "server"));
         BootLog = Capture(() => console = GameConsole.Start());
     }
 
@@ -61,6 +62,18 @@ public static class Game
             p.StandardInput.Close();
             if (!p.WaitForExit(180000)) { p.Kill(true); throw new TimeoutException("the game did not quit"); }
             return output.Result;
+        }
+    }
+
+    /// <summary>Scene Start anew, as the program's next start shows it (the Starters it kept go, one comes anew).</summary>
+    public static void Restart()
+    {
+        lock (gate)
+        {
+            Boot();
+            foreach (var s in UnityEngine.Object.FindObjectsOfType<Starter>()) UnityEngine.Object.DestroyImmediate(s.gameObject);
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Start");
+            Run("frames " + GameConsole.FramesAfterCommand);
         }
     }
 

@@ -1,4 +1,5 @@
-// J16 item shop: a purchase refused when short, one paid for with gold, and the refresh's rising price.
+// J16 item shop: a purchase refused when short, one paid for with gold, and the refresh's rising price; a diamond item
+// refused when short, its dialog offering the recharge store.
 using Xunit;
 using static Journeys;
 
@@ -19,6 +20,8 @@ public class ShopTest
             "click UI Root/ShopPanel(Clone)/RefreshBtn", "show UI Root/ShopPanel(Clone)/RefreshPanel",
             "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn", "show UI Root/ShopPanel(Clone)/DiamondLabel",
             "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn", "show Dailog(Clone)",
+            "click Dailog(Clone)/noBtn", "click UI Root/ShopPanel(Clone)/ShopItems/ShopItem#7", "show UI Root/ShopPanel(Clone)/BuyPanel/DescLabel",
+            "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn", "click Dailog(Clone)/yesBtn", "show UI Root/RechargeStorePanel(Clone)/RechargeStoreItems",
         }));
         Assert.Contains("label [金币不足]", output);
         Assert.Contains("NameLabel [[0dfaff]技能石[-] [DEDA78]X 8[-]]", output);   // 16000 gold of the 22000 traded for
@@ -26,5 +29,7 @@ public class ShopTest
         Assert.Contains("Label [刷新需要耗费50钻石]", output);
         Assert.Contains("DiamondLabel [30]", output);                              // 100 - 20 for gold - 50
         Assert.Contains("text [钻石不足，请充值钻石!]", output);
+        Assert.Contains("DescLabel [[DEDA78]购买[-][0dfaff]白银护甲[-][DEDA78],需要100钻石[-]]", output);   // a diamond item of the new stock
+        Assert.Contains("BuyBtnTxtLabel [月卡 ￥30]", output);                     // its short dialog's yes opens the recharge store
     }
 }
