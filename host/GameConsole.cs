@@ -1,6 +1,7 @@
 // The console: the player's screen and touch. Boots the engine stand-in and runs the commands of DESIGN.md:
 // frames N, wait SECONDS, click PATH, type PATH TEXT, hold BUTTON SECONDS, axis NAME VALUE, drag X1 X2, show [PATH], scene,
-// pause and resume (the app sent to the background and back), quit; and drop PATH TARGET: NGUI's drag and drop, the object
+// pause and resume (the app sent to the background and back), quit; sleep SECONDS: real time passes with no frame (the game's
+// own timer thread, GameMainThread's, ticks in real seconds); and drop PATH TARGET: NGUI's drag and drop, the object
 // at PATH pressed, dragged a few frames, then released over TARGET (UICamera.hoveredObject), as UIDragDropItem needs.
 using System;
 using System.Globalization;
@@ -53,6 +54,7 @@ public class GameConsole
                 case "": case "#": return true;
                 case "frames": Engine.Frames(int.Parse(rest)); return true;
                 case "wait": Engine.Seconds(Float(rest)); return true;
+                case "sleep": System.Threading.Thread.Sleep((int)(Float(rest) * 1000)); return true;
                 case "scene": Console.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); return true;
                 case "show": Console.Write(Show(rest)); return true;
                 case "click": Click(rest); break;

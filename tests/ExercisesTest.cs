@@ -1,5 +1,5 @@
 // J13 exercises: a secret book is practised and finished at once for diamonds, another's skills say when they open,
-// and the first book is advanced with its chips.
+// and the first book is advanced with its chips, the next advance refused without enough of them.
 using Xunit;
 using static Journeys;
 
@@ -20,9 +20,10 @@ public class ExercisesTest
             "click " + Panel + "ExercisesItems/ExercisesItem#2", "show " + Panel + "NameLabel", "show " + Panel + "SkillItems",
             "click " + Panel + "ExercisesItems/ExercisesItem", "show " + Panel + "Advanced/IconCountLabel",
             "click " + Panel + "Advanced/AdvancedBtn", "show Tips(Clone)", "show " + Panel + "Advanced/IconCountLabel",
+            "wait 2", "click " + Panel + "Advanced/AdvancedBtn", "show Tips(Clone)",
             "click " + Panel + "BackBtn", "wait 1", "show UI Root/diamond",
         }));
-        Assert.Contains("TimeLabel [1分0秒]", output);               // practising: a minute left
+        Assert.Matches(@"TimeLabel \[(1分0秒|0分5\d秒)\]", output);   // practising: a minute left (the timer ticks in real seconds)
         Assert.Contains("text [一键升级秘籍  需要耗费 1 钻石]", output);
         Assert.Contains("label [恭喜！基础心法升级到2级]", output);
         Assert.Contains("LevelLabel [LV2]", output);
@@ -31,6 +32,7 @@ public class ExercisesTest
         Assert.Contains("IconCountLabel [[DEDA78]30[-]/20]", output);
         Assert.Contains("label [秘籍进阶成功]", output);
         Assert.Contains("IconCountLabel [[FF0000]10[-]/50]", output);
+        Assert.Contains("label [碎片不足]", output);                   // the next advance wants 50
         Assert.Contains("diamond [99]", output);
     }
 }

@@ -25,7 +25,7 @@ public class LuckDrawTest
         }));
         Assert.Contains("EquipItem\n", output);
         Assert.Matches("NameLabel \\[\\[\\w+\\]\\S+\\[-\\]\\]", output);
-        Assert.Contains("TimeLabel [10分0秒后免费]", output);
+        Assert.Matches(@"TimeLabel \[(10分0秒|9分5\d秒)后免费\]", output);   // the timer ticks in real seconds
         Assert.Contains("no active object UI Root/LuckDraw(Clone)/SliverBox/freeGoldBtn", output);
         Assert.Contains("text [钻石不足，请充值钻石!]", output);
         // eleven minutes later the saved draw time has run out: the free draw is there again and draws
