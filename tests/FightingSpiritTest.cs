@@ -1,4 +1,6 @@
-// J29 fighting spirit: its guide's upgrade spends the points, the panel shows the buff's time.
+// J29 fighting spirit: its guide's upgrade spends the points, the panel shows the buff's time; in a campaign battle the
+// buff starts from the battle's button and ends when its time has run out.
+using System.Linq;
 using Xunit;
 using static Journeys;
 
@@ -7,13 +9,24 @@ public class FightingSpiritTest
     [Fact]
     public void AnUpgradeSpendsTheFightingSpiritPoints()
     {
+        const string Hud = "UI Root/GameScenePanel/";
         var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
         {
             "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/FightingSpiritBtn", "wait 1", "show UI Root/FightingSpirit(Clone)",
             "click NewGamePanel(Clone)/HightLight/UpgradeBtn", "show UI Root/FightingSpirit(Clone)/SourceLabel",
+            "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
+        }, CampaignTest.ToLevel1.Skip(1), new[]
+        {
+            "click " + Hud + "FightingSpiritBtn", "wait 1", "show " + Hud + "FightingSpiritTimeLabel", "show " + Hud + "FightingSpriteAnim",
+            "wait 10", "show " + Hud + "FightingSpiritTimeLabel", "show " + Hud + "FightingSpriteAnim",
         }));
         Assert.Contains("SourceLabel [[DEDA78]1000[-]/100]", output);
         Assert.Contains("KeepTimeLabel [10]", output);
         Assert.Contains("SourceLabel [[DEDA78]900[-]/", output);
+        // started: the 10 s run down on the HUD, its effect shows; ended: the time at 0, the effect gone
+        Assert.Contains("FightingSpiritTimeLabel [9]", output);
+        Assert.Contains("\nFightingSpriteAnim\n", output);
+        Assert.Contains("FightingSpiritTimeLabel [0]", output);
+        Assert.Contains("no active object " + Hud + "FightingSpriteAnim", output);
     }
 }

@@ -749,8 +749,10 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
             if (pre.Month != today.Month || pre.Year != today.Year)
                 ResetMonthSys();
             ResetDaySys();
-            ResetHourSys(GameConfig.RESET_INFORCE_TIME);
         }
+        int h = GameConfig.RESET_INFORCE_TIME;   // 内功次数：上次登录后过了其重置时刻
+        if (tempLoginTime > 0 && pre.AddHours(-h).Date != today.AddHours(-h).Date)
+            ResetHourSys(h);
         SetPreLoginTime(GameTimer.getTime());
     }
 

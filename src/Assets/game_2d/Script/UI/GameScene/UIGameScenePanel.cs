@@ -528,6 +528,8 @@ public class UIGameScenePanel : ButtonInterface
 
     public virtual void GameWin(int maxHurt, int killCounts)
     {
+        if (isOver) return;   // a second boss killed by the win's KillAllEnemy wins again: one end only
+        isOver = true;
         AudioTools.instance.GetAudioManager().StopBGM();
         AudioTools.instance.GetAudioManager().PlaySE("Victory");
         WinAnim.gameObject.SetActive(true);
