@@ -1,7 +1,9 @@
 // J9 arena: from the hub's arena the panel shows the player's rank, tickets, the settlement countdown and three opponents
 // ranked above; the weakest of them is challenged with a skill picked into the line-up, both sides fight on their own in GameSceneArena,
 // the win's game-over panel shows the new rank, and back on the arena panel the server has swapped the two ranks; a second
-// challenge within the cooldown is refused with its dialog, and the battle record holds the fight. The arena-coin shop
+// challenge within the cooldown is refused with its dialog, and the battle record holds the fight. Each challenge takes a
+// ticket as it starts (left unfought here); with all five spent (the cooldowns paid with diamonds) the next is refused with
+// the tickets-spent dialog, and its reset refused for want of diamonds. The arena-coin shop
 // refuses a purchase without coins; the 21:00 settlement mails the player's coins, which buy from the shop.
 using System;
 using System.Text.RegularExpressions;
@@ -51,6 +53,37 @@ public class ArenaTest
         Assert.Matches(@"text \[距离挑战时间还有0\d:\d\d，请耐心等待！", output);
         Assert.Contains("no active object " + Challenge + ")", output);
         Assert.Matches(@"LeftLabel \[排名上升[123]名\]", output);
+    }
+
+    [Fact]
+    public void WithNoTicketsLeftTheChallengeIsRefused()
+    {
+        // each challenge is left through the pause menu; the cooldown after the first four is paid with 50 diamonds
+        string[] Challenge(bool payTheCooldown) => new[]
+        {
+            "click " + Panel + "ArenaPlayers/ArenaPlayer#3", "wait 1", payTheCooldown ? "click Dailog(Clone)/yesBtn" : "wait 0", "wait 1",
+            "click " + ArenaTest.Challenge + "ArenaChallengeBtn", "wait 3", "click UI Root/GameScenePanel/PauseBtn",
+            "click UI Root/GameScenePanel/PausePanel/ReturnToMainMenuBtn", "wait 3",
+            "click UI Root/Map/arena", "wait 1", "show " + Panel + "CountLabel",
+        };
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn",
+            "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn1",
+            "click UI Root/OpenServiceAward(Clone)/Page1/ReceiveBtn",   // levels 20 and 30: 100 + 150 diamonds
+            "click UI Root/EquipCompose(Clone)/EquipComposeBtn", "click UI Root/EquipCompose(Clone)/EquipComposeBtn",
+            "click UI Root/OpenServiceAward(Clone)/BackBtn", "click UI Root/Map/arena", "wait 1",
+        }, Challenge(false), Challenge(true), Challenge(true), Challenge(true), Challenge(true), new[]
+        {
+            "show UI Root/diamond", "click " + Panel + "ArenaPlayers/ArenaPlayer#3", "wait 1", "show Dailog(Clone)",
+            "click Dailog(Clone)/yesBtn", "wait 1", "show Dailog(Clone)", "show " + ArenaTest.Challenge, "show UI Root/diamond",
+        }));
+        Assert.Contains("CountLabel [4/5]", output);                         // the ticket goes at the start, won or not
+        Assert.Contains("CountLabel [0/5]", output);
+        Assert.Contains("竞技场次数已用完！ \n是否花费200钻石重置次数？", output.Replace("\r", ""));
+        Assert.Contains("text [钻石不足，请充值钻石!]", output);               // 350 - 4 x 50 left: short of the 200
+        Assert.Equal(2, Regex.Matches(output, @"diamond \[150\]").Count);  // the refusal took nothing
+        Assert.Contains("no active object " + ArenaTest.Challenge + ")", output);
     }
 
     [Fact]
