@@ -69,11 +69,7 @@ public class ArenaTest
         var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
         {
             "click UI Root/SevenDaySignPanel(Clone)/BackBtn",
-            "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn1",
-            "click UI Root/OpenServiceAward(Clone)/Page1/ReceiveBtn",   // levels 20 and 30: 100 + 150 diamonds
-            "click UI Root/EquipCompose(Clone)/EquipComposeBtn", "click UI Root/EquipCompose(Clone)/EquipComposeBtn",
-            "click UI Root/OpenServiceAward(Clone)/BackBtn", "click UI Root/Map/arena", "wait 1",
-        }, Challenge(false), Challenge(true), Challenge(true), Challenge(true), Challenge(true), new[]
+        }, LevelRewards, new[] { "click UI Root/Map/arena", "wait 1" }, Challenge(false), Challenge(true), Challenge(true), Challenge(true), Challenge(true), new[]
         {
             "show UI Root/diamond", "click " + Panel + "ArenaPlayers/ArenaPlayer#3", "wait 1", "show Dailog(Clone)",
             "click Dailog(Clone)/yesBtn", "wait 1", "show Dailog(Clone)", "show " + ArenaTest.Challenge, "show UI Root/diamond",

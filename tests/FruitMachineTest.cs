@@ -26,12 +26,9 @@ public class FruitMachineTest
     [Fact]
     public void ASpinWithEarnedDiamondsPaysWhatItsCellShows()
     {
-        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        var output = Game.Play(AfterTheTutorial(), Script(Return, LevelRewards, new[]
         {
-            "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn1",
-            "click UI Root/OpenServiceAward(Clone)/Page1/ReceiveBtn",   // levels 20 and 30: 100 + 150 diamonds
-            "click UI Root/EquipCompose(Clone)/EquipComposeBtn", "click UI Root/EquipCompose(Clone)/EquipComposeBtn",
-            "click UI Root/OpenServiceAward(Clone)/BackBtn", "show UI Root/diamond",
+            "show UI Root/diamond",
             "click UI Root/FruitBtn", "wait 1", "click " + Panel + "/StartBtn", "wait 12",
             "show " + Panel + "/Items", "show " + Panel + "/ShowLuckDrawCountLabel", "show " + Panel + "/DaimondLabel",
             "click " + Panel + "/ShowLuckDraw/Reset", "show " + Panel + "/ShowLuckDraw",

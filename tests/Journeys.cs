@@ -99,6 +99,15 @@ public static class Journeys
         "wait 5"
     });
 
+    /// <summary>On the hub: the launch event's level rewards due to a new player (levels 20 and 30: 350 diamonds) taken.</summary>
+    public static readonly string[] LevelRewards =
+    {
+        "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn1",
+        "click UI Root/OpenServiceAward(Clone)/Page1/ReceiveBtn",
+        "click UI Root/EquipCompose(Clone)/EquipComposeBtn", "click UI Root/EquipCompose(Clone)/EquipComposeBtn",
+        "click UI Root/OpenServiceAward(Clone)/BackBtn",
+    };
+
     /// <summary>Logging in again with the remembered account.</summary>
     public static readonly string[] Return = { "wait 3", "click UI Root/Start/StartGame", "wait 3" };
 

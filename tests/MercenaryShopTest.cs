@@ -11,13 +11,8 @@ public class MercenaryShopTest
     public void APurchaseWithoutEnoughDiamondsIsRefusedAndOnePaidTakesTheDiamondsAndAddsTheMercenary()
     {
         var data = AfterTheTutorial();
-        var output = Game.Play(data, Script(Return, new[]
+        var output = Game.Play(data, Script(Return, LevelRewards, new[]
         {
-            // the launch event's level rewards: 100 + 100 + 150 diamonds
-            "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn1",
-            "click UI Root/OpenServiceAward(Clone)/Page1/ReceiveBtn",
-            "click UI Root/EquipCompose(Clone)/EquipComposeBtn", "click UI Root/EquipCompose(Clone)/EquipComposeBtn",
-            "click UI Root/OpenServiceAward(Clone)/BackBtn",
             "click UI Root/MercenaryShopBtn", "wait 1", "show " + Shop + "MercenaryShopItems", "show " + Shop + "DiamondLabel",
             // 女武士 at 800 is refused
             "click " + Shop + "MercenaryShopItems/MercenaryShopItem(Clone)/BuyBtn", "click " + Shop + "BuyPanel/SureBuyBtn",
