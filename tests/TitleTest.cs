@@ -1,4 +1,5 @@
 // J2 login, J3 new character and story, J33 save and reload: the title screen in scene Start, with the server stand-in.
+using System.IO;
 using Xunit;
 using static Journeys;
 
@@ -44,6 +45,35 @@ public class TitleTest
         var again = Game.Play(data, "wait 3", "click UI Root/Start/StartGame", "click UI Root/Start/Notice/NoticeBack", "wait 2", "scene");
         Assert.DoesNotContain("createAva", again);
         Assert.Equal("GameSceneTutorial", LastScene(again));
+    }
+
+    [Fact]
+    public void RewardsAndPurchasesAreThereAtTheNextLoginOnThisClientAndAFreshOne()
+    {
+        var data = AfterTheTutorial();
+        Game.Play(data, Script(Return, new[]
+        {
+            "click UI Root/SevenDaySignPanel(Clone)/Items/SevenDaySignItem(Clone)/ReceiveBtn",   // 20000 gold, 5 skill stones, 10 strengthen stones
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/Map/Shop", "wait 1",
+            "click UI Root/ShopPanel(Clone)/ShopItems/ShopItem", "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn",   // 8 skill stones, 16000 gold
+            "click UI Root/ShopPanel(Clone)/EquipCompose(Clone)/EquipComposeBtn",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",   // 100 diamonds spent
+            "click UI Root/ShopPanel(Clone)/BackBtn", "wait 1", "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn7",
+            "click UI Root/OpenServiceAward(Clone)/Page7/Items/TotalUseDiamondItem(Clone)/ReceiveBtn",   // the 100 tier: 20000 gold, chips
+        }));
+        var again = Game.Play(data, Script(Return, new[] { "show UI Root/gold" }));
+        Directory.Delete(Path.Combine(data, "client"), true);
+        var fresh = Game.Play(data, Script(new[] { "wait 3" }, LogIn("secret1"), new[]
+        {
+            "click UI Root/Start/StartGame", "click UI Root/Start/Notice/NoticeBack", "wait 3", "show UI Root/gold",
+            "click UI Root/ForgeBtn", "wait 1", "click UI Root/ForgePanel(Clone)/item#2", "show UI Root/ForgePanel(Clone)/Strengthen/strengthItem/num",
+            "click UI Root/ForgePanel(Clone)/BackBtn", "wait 1", "click UI Root/SkillBtn", "wait 1", "show UI Root/SkillsPanel(Clone)/MoneyLabel",
+        }));
+        Assert.Contains("gold [24000]", again);
+        Assert.Contains("gold [24000]", fresh);
+        Assert.Contains("num [50]", fresh);                       // 40 + the seven-day's 10
+        Assert.Contains("MoneyLabel [[DEDA78]23[-]/1]", fresh);   // 10 + the seven-day's 5 + the shop's 8
     }
 
     [Fact]

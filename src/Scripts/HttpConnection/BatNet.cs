@@ -352,7 +352,7 @@ public class BatNet : Singleton<BatNet>
     {
         PlayerData pd = PlayerData.Instance;
         RoleData rd = pd.selfData;
-        Save(new Dictionary<string, object>
+        Save(WithBag(new Dictionary<string, object>
         {
             { "nickName", rd.GetNickName() },
             { "role", new nRoleDate(rd.GetRoleInfo()) },
@@ -361,7 +361,6 @@ public class BatNet : Singleton<BatNet>
             { "power", new nPowerInfo(pd.GetPowerInfo()) },
             { "merShop", new nMerShopInfo(pd.GetMerShop()) },
             { "mails", pd.GetMails() },
-            { "gameMoneyItems", Items(rd.bag.gameMoneyList) },
             { "vip", pd.GetVip() },
             { "vipExp", pd.GetVipExp() },
             { "autoFight", pd.AutoFight() },
@@ -380,17 +379,22 @@ public class BatNet : Singleton<BatNet>
             { "isTutoria", (bool)pd.isTutoria },
             { "startBossCdTime", (long)pd.startBossCdTime },
             { "teamBatCount", pd.GetTeamBatCount() },
-        });
+        }));
+    }
+
+    //附上整个背包：奖励和购买加入的物品随这次存档保存
+    private static Dictionary<string, object> WithBag(Dictionary<string, object> data)
+    {
+        foreach (KeyValuePair<string, List<ItemInfo>> kv in BagLists())
+        {
+            data[kv.Key] = Items(kv.Value);
+        }
+        return data;
     }
 
     public void SaveAllItem()
     {
-        Dictionary<string, object> data = new Dictionary<string, object>();
-        foreach (KeyValuePair<string, List<ItemInfo>> kv in BagLists())
-        {
-            data.Add(kv.Key, Items(kv.Value));
-        }
-        Save(data);
+        Save(WithBag(new Dictionary<string, object>()));
     }
 
     //保存物品所在的背包列表
@@ -519,11 +523,11 @@ public class BatNet : Singleton<BatNet>
     public void SaveShopItem()
     {
         PlayerData pd = PlayerData.Instance;
-        Save(new Dictionary<string, object>
+        Save(WithBag(new Dictionary<string, object>
         {
             { "shopItemList", Items(pd.GetShopItemList()) },
             { "shopRefreshCount", pd.GetRefreshShopcount() },
-        });
+        }));
     }
 
     public void SaveArenaShopItem()
@@ -561,16 +565,16 @@ public class BatNet : Singleton<BatNet>
     public void SaveSevenCount()
     {
         PlayerData pd = PlayerData.Instance;
-        Save(new Dictionary<string, object>
+        Save(WithBag(new Dictionary<string, object>
         {
             { "SevenCount", pd.GetSevenCount() },
             { "SevenIsShow", pd.GetSevenIsShow() },
-        });
+        }));
     }
 
     public void SaveBuyState()
     {
-        Save("BuyState", PlayerData.Instance.GetBuyState());
+        Save(WithBag(new Dictionary<string, object> { { "BuyState", PlayerData.Instance.GetBuyState() } }));
     }
 
     public void SaveLuckData()
