@@ -52,6 +52,15 @@ public class CampaignTest
     }
 
     [Fact]
+    public void OnAutoFromItsStartTheLevelIsWonAndPausesThrowNothing()
+    {
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[] { "pause", "resume" }, ToLevel1,
+            new[] { "click UI Root/GameScenePanel/AutoBtn", "pause", "resume", "wait 40", "show UI Root/GameOverScore(Clone)" }));
+        Assert.Contains("自动战斗", output);
+        Assert.Contains("GetGoldLabel [600]", output);   // the player walked on to each group and won
+    }
+
+    [Fact]
     public void WhenTimeRunsOutThePlayerLosesAndRevives()
     {
         var output = Game.Play(AfterTheTutorial(), Script(Return, ToLevel1, new[]

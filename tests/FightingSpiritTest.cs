@@ -17,6 +17,7 @@ public class FightingSpiritTest
             "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
         }, CampaignTest.ToLevel1.Skip(1), new[]
         {
+            "axis Horizontal -1", "frames 2", "axis Horizontal 0", "wait 6",   // the first wave at hand: the glow hits nothing
             "click " + Hud + "FightingSpiritBtn", "wait 1", "show " + Hud + "FightingSpiritTimeLabel", "show " + Hud + "FightingSpriteAnim",
             "wait 10", "show " + Hud + "FightingSpiritTimeLabel", "show " + Hud + "FightingSpriteAnim",
         }));
@@ -24,7 +25,7 @@ public class FightingSpiritTest
         Assert.Contains("KeepTimeLabel [10]", output);
         Assert.Contains("SourceLabel [[DEDA78]900[-]/", output);
         // started: the 10 s run down on the HUD, its effect shows; ended: the time at 0, the effect gone
-        Assert.Contains("FightingSpiritTimeLabel [9]", output);
+        Assert.Matches(@"FightingSpiritTimeLabel \[[6-9]\]", output);   // on the timer thread's real seconds
         Assert.Contains("\nFightingSpriteAnim\n", output);
         Assert.Contains("FightingSpiritTimeLabel [0]", output);
         Assert.Contains("no active object " + Hud + "FightingSpriteAnim", output);

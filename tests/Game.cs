@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,7 +45,7 @@ public static class Game
     /// <summary>As Play, with the server stand-in's clock starting at serverTime.</summary>
     public static string PlayAt(string data, string serverTime, params string[] commands) { return PlayWithServer(data, null, commands, serverTime); }
 
-    /// <summary>As Play, with the game's server at serverUrl instead of the stand-in.</summary>
+    /// <summary>As Play, with the game's server at serverUrl instead of the stand-in. An unhandled exception fails the test.</summary>
     public static string PlayWithServer(string data, string serverUrl, string[] commands, string serverTime = null)
     {
         var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
@@ -61,6 +62,8 @@ public static class Game
             p.StandardInput.WriteLine("quit");
             p.StandardInput.Close();
             if (!p.WaitForExit(180000)) { p.Kill(true); throw new TimeoutException("the game did not quit"); }
+            var exception = Regex.Match(output.Result, @"(?m)^Exception: .*");
+            if (exception.Success) throw new InvalidOperationException("the game threw: " + exception.Value);
             return output.Result;
         }
     }

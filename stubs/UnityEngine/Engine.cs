@@ -275,9 +275,9 @@ namespace UnityEngine
             Layout.BuildScene(name);
         }
 
-        /// <summary>The app is paused or resumed, or quits: OnApplicationPause/OnApplicationQuit to every behaviour.</summary>
-        public static void ApplicationPause(bool paused) { foreach (var mb in behaviours.ToArray()) if (!mb.destroyed) Messages.Call(mb, "OnApplicationPause", paused, true); }
-        public static void ApplicationQuit() { foreach (var mb in behaviours.ToArray()) if (!mb.destroyed) Messages.Call(mb, "OnApplicationQuit", null, false); }
+        /// <summary>The app is paused or resumed, or quits: OnApplicationPause/OnApplicationQuit to every live behaviour (not assets).</summary>
+        public static void ApplicationPause(bool paused) { foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.awoken) Messages.Call(mb, "OnApplicationPause", paused, true); }
+        public static void ApplicationQuit() { foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.awoken) Messages.Call(mb, "OnApplicationQuit", null, false); }
 
         // ---- placeholders ----
         /// <summary>Adds a component as the missing prefab would have held it: its fields set before Awake (the console's click).</summary>
