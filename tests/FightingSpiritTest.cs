@@ -30,4 +30,22 @@ public class FightingSpiritTest
         Assert.Contains("FightingSpiritTimeLabel [0]", output);
         Assert.Contains("no active object " + Hud + "FightingSpriteAnim", output);
     }
+
+    [Fact]
+    public void APointRaisesAnAttributeAndIsRefusedWhenNoneIsLeft()
+    {
+        const string Panel = "UI Root/FightingSpirit(Clone)/";
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/FightingSpiritBtn", "wait 1",
+            "click NewGamePanel(Clone)/HightLight/UpgradeBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
+            "click UI Root/FightingSpiritBtn", "wait 1", "click " + Panel + "UpgradeBtn", "click " + Panel + "UpgradeBtn",
+            "click " + Panel + "UpgradeBtn", "show " + Panel + "PointLabel", "click " + Panel + "Item3/AddBtn3", "show " + Panel + "Item3",
+            "show " + Panel + "PointLabel", "click " + Panel + "Item4/AddBtn4", "show Tips(Clone)",
+        }));
+        Assert.Contains("PointLabel [1]", output);   // four upgrades make a level, a level a point
+        Assert.Matches(@"Item3\r?\n\s+AddBtn3\r?\n\s+LevelLabel \[1\]", output);
+        Assert.Contains("PointLabel [0]", output);
+        Assert.Contains("label [属性点不足]", output);
+    }
 }

@@ -24,4 +24,20 @@ public class LaunchEventTest
         Assert.Contains("NameLabel [[f22fff]钻石[-] [DEDA78]X 150[-]]", output);
         Assert.Contains("diamond [350]", output);                 // 100 + 100 + 150, once
     }
+
+    [Fact]
+    public void ATotalSpendTierIsRefusedBeforeItIsReachedAndTakenOnce()
+    {
+        const string Tier = "UI Root/OpenServiceAward(Clone)/Page7/Items/TotalUseDiamondItem(Clone)";
+        string[] page = { "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn7" };
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[] { "click UI Root/SevenDaySignPanel(Clone)/BackBtn" }, page, new[]
+        {
+            "click " + Tier + "/ReceiveBtn", "click UI Root/OpenServiceAward(Clone)/BackBtn", "wait 1", "click UI Root/Map/Shop", "wait 1",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
+            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",   // 100 diamonds spent
+            "click UI Root/ShopPanel(Clone)/BackBtn", "wait 1",
+        }, page, new[] { "click " + Tier + "/ReceiveBtn", "click " + Tier + "/ReceiveBtn", "click UI Root/OpenServiceAward(Clone)/BackBtn", "wait 1", "show UI Root/gold" }));
+        Assert.Contains("no active object " + Tier + "/ReceiveBtn", output);   // before 100 are spent, and once taken
+        Assert.Contains("gold [20000]", output);                                // the tier's gold, once (not before, not twice)
+    }
 }

@@ -17,8 +17,8 @@ public class SkillsTest
             "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "show " + Panel + "SkillsList/SkillItem",
             "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
             "click UI Root/SkillBtn", "wait 1",
-            "click " + Panel + "UpSkillBtn", "click " + Panel + "UpSkillBtn", "click " + Panel + "UpSkillBtn",
-            "show " + Panel + "MoneyLabel", "wait 3", "click " + Panel + "UpSkillBtn", "show Tips(Clone)", "show " + Panel + "SkillsList/SkillItem",
+            "click " + Panel + "UpSkill/UpSkillBtn", "click " + Panel + "UpSkill/UpSkillBtn", "click " + Panel + "UpSkill/UpSkillBtn",
+            "show " + Panel + "MoneyLabel", "wait 3", "click " + Panel + "UpSkill/UpSkillBtn", "show Tips(Clone)", "show " + Panel + "SkillsList/SkillItem",
             "click " + Panel + "SkillsList/SkillItem#2", "click " + Panel + "SkillsList/SkillItem#2", "show " + Panel + "SkillTipPanel/TipLabel",
             "click " + Panel + "SkillTipPanel/CloseTipBtn",
             "click " + Panel + "PassiveSkillsBtn", "show " + Panel + "SkillDescLabel2", "click " + Panel + "ActiveSkillsBtn",
@@ -35,5 +35,19 @@ public class SkillsTest
         Assert.Contains("SkillDescLabel2 [生命永久提升100]", output);
         Assert.Contains("Skill2 <SkillIcon3>", output);
         Assert.Contains("挑战关卡使用SkillID：0300", output);
+    }
+
+    [Fact]
+    public void ALockedSkillOffersNoUpgrade()
+    {
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        {
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/SkillBtn", "wait 1",
+            "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
+            "click UI Root/SkillBtn", "wait 1", "click " + Panel + "SkillsList/SkillItem#2", "show " + Panel,
+        }));
+        Assert.Contains("SkillNameLabel [裂地斩]", output);   // locked: its unlock shows, its upgrade doesn't
+        Assert.Contains("UnlockBtn", output);
+        Assert.DoesNotContain("UpSkillBtn", output);
     }
 }
