@@ -1,6 +1,5 @@
 // J6 campaign map and J7 stage battle: from the hub's Battle button (its guide leads to map 1, level 1, challenge) into
 // GameScene2D, fought with the joystick and the attack button, to the win or lose panel; refusals; the three-star sweep.
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using static Journeys;
@@ -18,16 +17,6 @@ public class CampaignTest
         "click NewGamePanel(Clone)/HightLight/Level1",
         "click NewGamePanel(Clone)/HightLight/ChallengesBtn", "wait 1",
     };
-
-    /// <summary>Face left and attack, face right and attack, walk on: each wave comes as the player walks a screen right.</summary>
-    internal static IEnumerable<string> Fight(int rounds)
-    {
-        for (int i = 0; i < rounds; i++)
-            foreach (var c in new[] { "axis Horizontal -1", "frames 2", "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "frames 2",
-                "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0" })
-                yield return c;
-        yield return "wait 5";
-    }
 
     internal static readonly string[] Won = { "click UI Root/GameOverScore(Clone)/MerPuzzlePanel/Close", "show UI Root/GameOverScore(Clone)" };
 

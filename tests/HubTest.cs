@@ -37,7 +37,7 @@ public class HubTest
     public void AChestWonInBattleUnlocksAndOpensItsDrawsReachTheBag()
     {
         const string chest = "UI Root/TreasurePanel/Items/TreasureItem(Clone)", open = "UI Root/TreasurePanel/TreasureOpen(Clone)";
-        var output = Game.Play(AfterTheTutorial(), Script(Return, CampaignTest.ToLevel1, CampaignTest.Fight(8), CampaignTest.Won, new[]
+        var output = Game.Play(AfterTheTutorial(), Script(Return, CampaignTest.ToLevel1, Fight(8), CampaignTest.Won, new[]
         {
             "click UI Root/GameOverScore(Clone)/SureBtn", "wait 3", "click UI Root/BattlePanel(Clone)/BackBtn", "wait 1", "show " + chest,
             "click " + chest, "wait 1", "click NewGamePanel(Clone)/HightLight/TreasureItem(Clone)", "show Dailog(Clone)",

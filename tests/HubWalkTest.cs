@@ -25,15 +25,6 @@ public class HubWalkTest
         "click NewGamePanel(Clone)/HightLight/ChallengesBtn", "wait 1",
     };
 
-    static IEnumerable<string> Fight(int rounds)
-    {
-        for (int i = 0; i < rounds; i++)
-            foreach (var c in new[] { "axis Horizontal -1", "frames 2", "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "frames 2",
-                "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0" })
-                yield return c;
-        yield return "wait 5";
-    }
-
     /// <summary>OpenBox: the win's chest is tapped away, the hub lifts the chest, a tap starts it, a second opens it free.</summary>
     static readonly string[] Chest =
     {

@@ -33,14 +33,14 @@ public class InstanceZonesTest
         var sweep = new[] { "click " + Panel + "SelectionDifficulty/Item2/ThreeStarsBtn", "wait 1", "show " + Panel + "Mopup", "click " + Panel + "Mopup/SureBtn", "wait 1",
             "show " + Panel + "SelectionDifficulty/CountLabel" };
         var output = Game.PlayAt(data, "2030-01-07T12:00:00+08:00", Script(Return, new[] { "click UI Root/SevenDaySignPanel(Clone)/BackBtn" }, ToLevel35(),
-            new[] { "click UI Root/Battle", "wait 1", "click NewGamePanel(Clone)/HightLight/Battle", "wait 1" }, CampaignTest.ToLevel1.Skip(2), CampaignTest.Fight(8), new[]
+            new[] { "click UI Root/Battle", "wait 1", "click NewGamePanel(Clone)/HightLight/Battle", "wait 1" }, CampaignTest.ToLevel1.Skip(2), Fight(8), new[]
             {
                 "click UI Root/GameOverScore(Clone)/MerPuzzlePanel/Close", "click UI Root/GameOverScore(Clone)/SureBtn", "wait 3", "click UI Root/BattlePanel(Clone)/BackBtn", "wait 1",
                 "click " + Chest, "wait 1", "click NewGamePanel(Clone)/HightLight/TreasureItem(Clone)", "click Dailog(Clone)/sureBtn", "wait 2",
                 "click " + Open + "/TreasureOpenBtn", "click " + Open + "/TreasureOpenBtn", "click " + Open + "/TreasureOpenBtn", "wait 1",
                 "click UI Root/Map/raids", "wait 2", "show " + Panel + "MapStateLabels0", "show " + Panel + "MapStateLabels2",
                 "click " + Panel + "ChallengesBtn1", "click " + Panel + "SelectionDifficulty/Item2", "wait 1", "scene",
-            }, CampaignTest.Fight(8), new[]
+            }, Fight(8), new[]
             {
                 "show UI Root/GameOverScore(Clone)/ScoreStar", "click UI Root/GameOverScore(Clone)/SureBtn", "wait 3",   // back to the dungeons
                 "show UI Root/gold", "show " + Panel + "MapStateLabels0", "click " + Panel + "ChallengesBtn1", "show " + Panel + "SelectionDifficulty/Item2",

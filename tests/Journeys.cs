@@ -51,6 +51,16 @@ public static class Journeys
         for (int i = 0; i < n; i++) yield return "hold BtnAtk 0.1";
     }
 
+    /// <summary>Face left and attack, face right and attack, walk on: each wave comes as the player walks a screen right.</summary>
+    public static IEnumerable<string> Fight(int rounds)
+    {
+        for (int i = 0; i < rounds; i++)
+            foreach (var c in new[] { "axis Horizontal -1", "frames 2", "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "frames 2",
+                "axis Horizontal 0", "hold BtnAtk 1.5", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0" })
+                yield return c;
+        yield return "wait 5";
+    }
+
     /// <summary>The tutorial battle, step by step: walk, attack, a skill, fighting spirit, the summoned boss, the force seal.</summary>
     public static readonly string[] Tutorial = Script(new[]
     {

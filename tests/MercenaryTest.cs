@@ -40,7 +40,7 @@ public class MercenaryTest
         Assert.Contains("LevelLabel [1]", refused);
         Assert.Contains("AllGoldLabel [0]", refused);
         // level 1-1 won pays 600 gold; her level-up then takes 500 of it
-        var paid = Game.Play(data, Script(Return, CampaignTest.ToLevel1, CampaignTest.Fight(8), CampaignTest.Won, new[]
+        var paid = Game.Play(data, Script(Return, CampaignTest.ToLevel1, Fight(8), CampaignTest.Won, new[]
         {
             "click UI Root/GameOverScore(Clone)/SureBtn", "wait 3", "click UI Root/BattlePanel(Clone)/BackBtn", "wait 1",
             // her detail, opened from the line-up list; the unfinished mercenary hint still lifts its UpgradeBtn

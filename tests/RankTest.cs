@@ -1,4 +1,5 @@
-// J26 rankings: the power ranking lists the server's stored players in order.
+// J26 rankings: the power ranking lists the server's stored players in order, the player's own row among them.
+using System.Text.RegularExpressions;
 using Xunit;
 using static Journeys;
 
@@ -9,6 +10,9 @@ public class RankTest
     {
         var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
         {
+            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "show UI Root/nickName",
+            // leaving a panel (here the skills guide's) sends the player's power to the server
+            "click UI Root/SkillBtn", "wait 1", "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
             "click UI Root/RankBtn", "wait 1", "show UI Root/RankPanel(Clone)/ListItems",
             "click UI Root/RankPanel(Clone)/HurtRankBtn", "show UI Root/RankPanel(Clone)/RankLabel",
         }));
@@ -18,5 +22,7 @@ public class RankTest
         Assert.Contains("AttackLabel [9800]", output);
         Assert.Contains("AttackLabel [8100]", output);
         Assert.Contains("RankLabel [无排名]", output);   // no world-boss damage yet
+        var name = Regex.Match(output, @"nickName \[(.+)\]").Groups[1].Value;
+        Assert.Matches(@"RankLabel \[1\]\r?\n\s+NameLabel \[" + Regex.Escape(name) + @"\]", output);   // the player's power leads the seeded ones
     }
 }

@@ -55,7 +55,6 @@ class Store
     public Dictionary<string, List<JsonObject>> pass = new Dictionary<string, List<JsonObject>>();
     public BossState boss = new BossState();
     public Dictionary<string, RedeemKey> keys = new Dictionary<string, RedeemKey>();
-    public List<string> paid = new List<string>();
 }
 
 class GameServer
@@ -278,7 +277,8 @@ class GameServer
             case "useKey":
                 return Ev("onUseKey", new JsonObject { ["code"] = UseKey(me, (S(a["key"]) ?? "").Trim(), now) });
             case "surefr":
-                return Ev("onSurefr", new JsonObject { ["isFirst"] = store.paid.Contains(me.pid) ? "0" : "1" });
+                // "1": has recharged. No purchase is ever confirmed here, so no player has.
+                return Ev("onSurefr", new JsonObject { ["isFirst"] = "0" });
             case "uplv":
                 {
                     if (!(me.doc["role"] is JsonObject role)) return Ev("onUpLvFail", Code(1, "无角色"));

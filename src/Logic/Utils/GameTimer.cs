@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 
 
 #if UNITY_IOS
+using IAPHelper;
 #endif
 public class GameTimer{
 

@@ -16,7 +16,7 @@ public class SignRewardPanelState : FSMState
         switch (state)
         {
             case INIT:
-                // the month's rewards come from the server (signConfig) the first time
+                //本月的签到奖励第一次打开时从服务器获取(signConfig)
                 if (PlayerData.Instance.GetSignInfo().GetRewardList() == null)
                 {
                     BatNet.Instance.SignConfig(GetSignConfig);

@@ -528,7 +528,7 @@ public class UIGameScenePanel : ButtonInterface
 
     public virtual void GameWin(int maxHurt, int killCounts)
     {
-        if (isOver) return;   // a second boss killed by the win's KillAllEnemy wins again: one end only
+        if (isOver) return;   //胜利时KillAllEnemy杀死的第二个Boss会再次触发胜利：只结束一次
         isOver = true;
         AudioTools.instance.GetAudioManager().StopBGM();
         AudioTools.instance.GetAudioManager().PlaySE("Victory");
