@@ -56,6 +56,6 @@ public class WorldBossTest
             "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/Map/world", "wait 2", "scene", "show UI Root/WorldBossPanel",
         }));
         Assert.Contains("GameSceneBoss", ahead);
-        Assert.Contains("WaitTimeLabel [距离神兽出现还剩:1分", ahead);
+        Assert.Matches(@"WaitTimeLabel \[距离神兽出现还剩:(1分|2分0秒)", ahead);   // two minutes, less the timer thread's real seconds
     }
 }
