@@ -37,7 +37,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
         public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
         public override string ToString() { return GetDecrypted().ToString(); }
-        public string ToString(string format) { return GetDecrypted().ToString(format); }
     }
 
     public struct ObscuredLong : IEquatable<ObscuredLong>
@@ -58,7 +57,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override bool Equals(object obj) { return obj is ObscuredLong o && Equals(o); }
         public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
         public override string ToString() { return GetDecrypted().ToString(); }
-        public string ToString(string format) { return GetDecrypted().ToString(format); }
     }
 
     public struct ObscuredFloat : IEquatable<ObscuredFloat>
@@ -110,7 +108,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public ObscuredVector2(float x, float y) { hiddenX = x; hiddenY = y; }
 
         public float x { get { return hiddenX; } }
-        public float y { get { return hiddenY; } }
 
         internal Vector2 GetDecrypted() { return new Vector2(hiddenX, hiddenY); }
 

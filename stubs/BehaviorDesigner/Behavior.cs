@@ -25,7 +25,6 @@ namespace BehaviorDesigner.Runtime
         public bool StartWhenEnabled { get; set; } = true;
         public bool RestartWhenComplete { get; set; }
         public bool ResetValuesOnRestart { get; set; }
-        public string BehaviorName { get; set; } = "Behavior";
 
         public ExternalBehavior ExternalBehavior
         {
@@ -102,11 +101,6 @@ namespace BehaviorDesigner.Runtime
             tree = external.Definition.Build(this);
         }
 
-        bool EnsureBuilt()
-        {
-            if (tree == null && external != null && external.Definition != null) Build();
-            return tree != null;
-        }
 
         // ---- events ----
         void AddHandler(string name, System.Delegate handler)
@@ -114,12 +108,6 @@ namespace BehaviorDesigner.Runtime
             List<System.Delegate> list;
             if (!events.TryGetValue(name, out list)) events[name] = list = new List<System.Delegate>();
             list.Add(handler);
-        }
-
-        void RemoveHandler(string name, System.Delegate handler)
-        {
-            List<System.Delegate> list;
-            if (events.TryGetValue(name, out list)) list.Remove(handler);
         }
 
         System.Delegate[] Handlers(string name)
@@ -130,8 +118,6 @@ namespace BehaviorDesigner.Runtime
 
         public void RegisterEvent(string name, System.Action handler) { AddHandler(name, handler); }
         public void RegisterEvent<T>(string name, System.Action<T> handler) { AddHandler(name, handler); }
-        public void UnregisterEvent(string name, System.Action handler) { RemoveHandler(name, handler); }
-        public void UnregisterEvent<T>(string name, System.Action<T> handler) { RemoveHandler(name, handler); }
 
         public void SendEvent(string name)
         {
@@ -141,34 +127,6 @@ namespace BehaviorDesigner.Runtime
         public void SendEvent<T>(string name, T arg)
         {
             foreach (var d in Handlers(name)) { var a = d as System.Action<T>; if (a != null) a(arg); }
-        }
-
-        // ---- variables and tasks ----
-        public SharedVariable GetVariable(string name)
-        {
-            SharedVariable v;
-            return EnsureBuilt() && tree.Variables.TryGetValue(name, out v) ? v : null;
-        }
-
-        public void SetVariable(string name, SharedVariable item)
-        {
-            var v = GetVariable(name);
-            if (v != null) v.SetValue(item.GetValue());
-            else if (EnsureBuilt()) { item.Name = name; tree.Variables[name] = item; }
-        }
-
-        public void SetVariableValue(string name, object value)
-        {
-            var v = GetVariable(name);
-            if (v == null) throw new System.ArgumentException("Behavior " + BehaviorName + " has no variable " + name);
-            v.SetValue(value);
-        }
-
-        public T FindTask<T>() where T : Task
-        {
-            if (!EnsureBuilt()) return null;
-            foreach (var t in tree.Tasks) if (t is T) return (T)t;
-            return null;
         }
     }
 

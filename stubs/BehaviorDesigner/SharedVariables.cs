@@ -8,7 +8,6 @@ namespace BehaviorDesigner.Runtime
     public abstract class SharedVariable
     {
         public string Name { get; set; }
-        public abstract object GetValue();
         public abstract void SetValue(object value);
         internal abstract Type ValueType { get; }
     }
@@ -17,7 +16,6 @@ namespace BehaviorDesigner.Runtime
     {
         protected T mValue;
         public T Value { get { return mValue; } set { mValue = value; } }
-        public override object GetValue() { return mValue; }
         public override void SetValue(object value)
         {
             if (value == null) mValue = default(T);

@@ -64,7 +64,6 @@ namespace BehaviorDesigner.Runtime.Tasks
             return (repeatForever.Value || runs < count.Value) && (!endOnFailure.Value || status != TaskStatus.Failure);
         }
         public override void OnChildExecuted(TaskStatus childStatus) { runs++; status = childStatus; }
-        public override void OnReset() { count = 1; repeatForever = false; endOnFailure = false; }
     }
 
     [TaskDescription("Turns its child's success into failure and failure into success.")]
@@ -113,8 +112,6 @@ namespace BehaviorDesigner.Runtime.Tasks
             if (paused) pauseTime = Time.time;
             else startTime += Time.time - pauseTime;
         }
-
-        public override void OnReset() { waitTime = 1f; randomWait = false; randomWaitMin = 1f; randomWaitMax = 1f; }
     }
 }
 

@@ -20,7 +20,6 @@ namespace BestHTTP
         public int StatusCode { get; private set; }
         public string Message { get; private set; }
         public byte[] Data { get; private set; }
-        public bool IsSuccess { get { return StatusCode >= 200 && StatusCode < 300; } }
         public string DataAsText { get { return Data == null ? null : Encoding.UTF8.GetString(Data); } }
 
         internal HTTPResponse(int statusCode, string message, byte[] data)

@@ -91,12 +91,6 @@ public abstract class ETCBase : MonoBehaviour
             return b != null && b.down;
         }
 
-        public static bool GetButtonDown(string name)
-        {
-            var b = Read(name);
-            return b != null && b.down && b.changedFrame == Time.frameCount;
-        }
-
         public static bool GetButtonUp(string name)
         {
             var b = Read(name);

@@ -30,8 +30,6 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public string defaultText { get { Init(); return mDefaultText; } set { mDefaultText = value; mInit = true; UpdateLabel(); } }
-
     void Init()
     {
         if (mInit || label == null) return;

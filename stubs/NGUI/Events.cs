@@ -75,13 +75,6 @@ public class EventDelegate
         return del;
     }
 
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
     {
         if (list == null) return null;
@@ -96,15 +89,6 @@ public class EventDelegate
         if (list == null || ev == null || list.Contains(ev)) return;
         ev.oneShot = ev.oneShot || oneShot;
         list.Add(ev);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return false;
-        int i = list.FindIndex(d => d != null && d.Matches(callback));
-        if (i < 0) return false;
-        list.RemoveAt(i);
-        return true;
     }
 }
 

@@ -37,8 +37,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     protected virtual void Start() { DoUpdate(); }
     protected virtual void Update() { DoUpdate(); }
     protected virtual void OnDisable() { mStarted = false; }
@@ -122,9 +120,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {

@@ -54,8 +54,7 @@ namespace Spine
     public class Bone
     {
         public readonly string Name;
-        public float x, y, rotation, scaleX = 1f, scaleY = 1f;
-        public float X { get { return x; } set { x = value; } }
+        public float y, scaleX = 1f, scaleY = 1f;
         public float Y { get { return y; } set { y = value; } }
         internal Bone(string name) { Name = name; }
     }

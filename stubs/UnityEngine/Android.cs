@@ -21,12 +21,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Record(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(); }
-        public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(); }
-        public T Get<T>(string fieldName) { Record(fieldName, null); return Default<T>(); }
-        public void Set<T>(string fieldName, T val) { Record(fieldName, new object[] { val }); }
         public T GetStatic<T>(string fieldName) { Record(fieldName, null); return Default<T>(); }
-        public void SetStatic<T>(string fieldName, T val) { Record(fieldName, new object[] { val }); }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject

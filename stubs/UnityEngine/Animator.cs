@@ -49,12 +49,7 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public bool loop { get; internal set; }
-        public int fullPathHash { get { return Animator.StringToHash(stateName ?? ""); } }
-        public int shortNameHash { get { return fullPathHash; } }
-        public int nameHash { get { return fullPathHash; } }
-        public int tagHash { get { return 0; } }
         public bool IsName(string name) { return stateName == name || (stateName != null && name.EndsWith("." + stateName)); }
-        public bool IsTag(string tag) { return false; }
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -83,8 +78,6 @@ namespace UnityEngine
 
         public Animator() { all.Add(this); }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get { return mController; } set { controller = value; } }
         /// <summary>The layout assigns the controller here (anim:NAME).</summary>
         public RuntimeAnimatorController controller
         {
@@ -94,20 +87,15 @@ namespace UnityEngine
                 mController = value; current = null; mSmbs = null;
             }
         }
-        public bool isInitialized { get { return mController != null; } }
 
-        public static int StringToHash(string name) { unchecked { int h = 17; foreach (var ch in name) h = h * 31 + ch; return h; } }
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour { return smbs.OfType<T>().FirstOrDefault(); }
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return smbs.OfType<T>().ToArray(); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             EnsureState();
             return Info();
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-        public bool IsInTransition(int layerIndex) { return false; }
 
         AnimatorStateInfo Info()
         {
@@ -129,7 +117,6 @@ namespace UnityEngine
         }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             if (mController == null) return;
@@ -138,16 +125,10 @@ namespace UnityEngine
             Enter(s);
             stateTime = normalizedTime * s.length;
         }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
 
         public void SetTrigger(string name) { parameters[name] = true; Check(name, null); }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; Check(name, value ? "true" : "false"); }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; Check(name, value.ToString()); }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; Check(name, value.ToString(CultureInfo.InvariantCulture)); }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 
         void Check(string name, string value)
         {

@@ -14,32 +14,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return mGameObject; } }
         public virtual Transform transform { get { return mGameObject == null ? null : mGameObject.transform; } }
         public override string name { get { return mGameObject == null ? base.name : mGameObject.name; } set { if (mGameObject != null) mGameObject.name = value; } }
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
         public bool CompareTag(string t) { return mGameObject.tag == t; }
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return mGameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return mGameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return mGameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return mGameObject.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { mGameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { mGameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, parameter, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessageUpwards(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -55,7 +37,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return mEnabled && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -64,7 +45,6 @@ namespace UnityEngine
         internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
         internal bool awoken, started, enableCalled;
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         // ---- coroutines ----
@@ -87,19 +67,13 @@ namespace UnityEngine
             co.Resume();
             return co;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.methodName == methodName) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.ToArray()) if (c.root == routine) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
 
         // ---- Invoke ----
         public void Invoke(string methodName, float time) { invokes.Add(new Engine.Invocation(methodName, Time.time + Math.Max(0f, time), -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Engine.Invocation(methodName, Time.time + Math.Max(0f, time), repeatRate)); }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
     }
 
     /// <summary>Finds and calls the game's message methods (Awake, Update, OnClick...) by reflection.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
         readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
         /// <summary>A call set in the inspector (here: the layout): a method of a component, by name.</summary>
         internal void AddPersistent(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         protected void InvokePersistent(object[] args)
         {
             foreach (var p in persistent.ToArray())
@@ -31,8 +30,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke()
         {
             InvokePersistent(null);
@@ -43,14 +40,5 @@ namespace UnityEngine.Events
     [System.Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            foreach (var c in calls.ToArray()) c(arg0);
-        }
     }
 }

@@ -6,11 +6,8 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2 }
 
@@ -26,7 +23,6 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { axes[name] = value; }
         /// <summary>Stand-in hook for the console: the mouse (or touch) position in pixels.</summary>
         public static void SetMousePosition(Vector3 p) { mousePosition = p; }
-        public static void SetTouches(params Touch[] touches) { touchList.Clear(); touchList.AddRange(touches); }
 
         internal static void BeginFrame()
         {
@@ -37,27 +33,13 @@ namespace UnityEngine
         }
 
         public static Vector3 mousePosition { get; private set; }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool multiTouchEnabled { get; set; }
         public static int touchCount { get { return touchList.Count; } }
-        public static Touch[] touches { get { return touchList.ToArray(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
 
         static string Key(KeyCode k) { return k.ToString(); }
-        public static bool GetKey(KeyCode key) { return held.Contains(Key(key)); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(Key(key)); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(Key(key)); }
-        public static bool GetKey(string name) { return held.Contains(name); }
-        public static bool GetKeyDown(string name) { return down.Contains(name); }
-        public static bool GetKeyUp(string name) { return up.Contains(name); }
-        public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains("mouse" + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains("mouse" + button); }
-        public static bool GetButton(string name) { return held.Contains(name); }
-        public static bool GetButtonDown(string name) { return down.Contains(name); }
-        public static bool GetButtonUp(string name) { return up.Contains(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return Mathf.Sign(GetAxis(name)) * (GetAxis(name) == 0f ? 0f : 1f); }
     }
 }

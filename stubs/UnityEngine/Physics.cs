@@ -22,37 +22,19 @@ namespace UnityEngine
                 return new Bounds(c, new Vector3(Mathf.Abs(Size.x * s.x), Mathf.Abs(Size.y * s.y), 0f));
             }
         }
-        public bool OverlapPoint(Vector2 point) { var b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
-        public bool IsTouching(Collider2D other) { return Physics2D.Overlap(this, other); }
     }
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
         internal override Vector2 Size { get { return size; } }
     }
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-        internal override Vector2 Size { get { return new Vector2(radius * 2f, radius * 2f); } }
-    }
-    public class PolygonCollider2D : Collider2D { }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
     public class Rigidbody2D : Component
     {
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
         public Vector2 velocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public bool simulated { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public bool freezeRotation { get; set; }
-        public RigidbodyType2D bodyType { get; set; }
-        public void MovePosition(Vector2 p) { position = p; }
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-        public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.fixedDeltaTime / mass; }
     }
 
     public static class Physics2D
@@ -91,25 +73,19 @@ namespace UnityEngine
             if (pair.Item1.gameObject.activeInHierarchy) pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
             if (pair.Item2.gameObject.activeInHierarchy) pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
         }
-
-        public static Collider2D OverlapPoint(Vector2 point) { return Collider2D.all.FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.OverlapPoint(point)); }
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class BoxCollider : Collider
     {
-        public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
     }
@@ -131,7 +107,5 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             return false;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, -1); }
     }
 }

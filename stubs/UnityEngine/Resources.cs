@@ -81,7 +81,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
         public static Object[] LoadAll(string path, Type type)
         {
@@ -91,7 +90,6 @@ namespace UnityEngine
                 .Select(n => Load(path + "/" + n, type)).Where(o => o != null).ToArray();
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     public class TextAsset : Object
@@ -115,36 +113,24 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public class Texture : Object
     {
         public virtual int width { get; set; } = 64;
         public virtual int height { get; set; } = 64;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
     public class Texture2D : Texture
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public void Apply() { }
     }
-    public class RenderTexture : Texture { }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; internal set; } = new Texture2D();
-        public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(texture.width / pixelsPerUnit, texture.height / pixelsPerUnit, 0f)); } }
         public float pixelsPerUnit { get { return 100f; } }
-        public Vector2 pivot { get { return new Vector2(texture.width / 2f, texture.height / 2f); } }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture == null ? "" : texture.name }; }
     }
 
     public class Shader : Object
@@ -161,23 +147,12 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly MaterialPropertyBlock props = new MaterialPropertyBlock();
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
         internal Material() { }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public int renderQueue { get; set; }
-        public void SetFloat(string name, float value) { props.SetFloat(name, value); }
-        public void SetFloat(int id, float value) { props.SetFloat(id, value); }
-        public float GetFloat(string name) { return props.GetFloat(name); }
-        public float GetFloat(int id) { return props.GetFloat(id); }
-        public void SetColor(string name, Color value) { props.SetColor(name, value); }
-        public void SetColor(int id, Color value) { props.SetColor(id, value); }
-        public Color GetColor(string name) { return props.GetColor(name); }
-        public void SetTexture(string name, Texture value) { }
-        public bool HasProperty(string name) { return true; }
     }
 
     public sealed class MaterialPropertyBlock
@@ -187,16 +162,8 @@ namespace UnityEngine
         public void SetFloat(int id, float value) { values[id] = value; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
         public float GetFloat(int id) { object v; return values.TryGetValue(id, out v) && v is float ? (float)v : 0f; }
-        public void SetColor(string name, Color value) { values[Shader.PropertyToID(name)] = value; }
         public void SetColor(int id, Color value) { values[id] = value; }
-        public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
-        public Color GetColor(int id) { object v; return values.TryGetValue(id, out v) && v is Color ? (Color)v : new Color(0, 0, 0, 0); }
-        public void Clear() { values.Clear(); }
-        internal Dictionary<int, object> Snapshot() { return new Dictionary<int, object>(values); }
-        internal void Set(int id, object value) { values[id] = value; }
-        public bool isEmpty { get { return values.Count == 0; } }
     }
 
     public class Font : Object { }
-    public class Mesh : Object { }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
             s3 = s2 * 1812433253u + 1u;
         }
 
-        public static int seed { get => s_Seed; set => InitState(value); }
-
         static uint Next()
         {
             uint t = s0 ^ (s0 << 11);
