@@ -83,13 +83,6 @@ public class EventDelegate
         list.Add(del);
         return del;
     }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot = false)
-    {
-        if (list == null || ev == null || list.Contains(ev)) return;
-        ev.oneShot = ev.oneShot || oneShot;
-        list.Add(ev);
-    }
 }
 
 // Receives what UICamera sends to the object under the touch (GameObject.SendMessage) and hands it on.

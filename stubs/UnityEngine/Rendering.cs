@@ -73,7 +73,6 @@ namespace UnityEngine
     {
         MaterialPropertyBlock block;
         Material mMaterial;
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public Material material { get { return mMaterial ?? (mMaterial = new Material { name = name }); } set { mMaterial = value; } }
