@@ -45,7 +45,7 @@ public static class Game
     /// <summary>As Play, with the server stand-in's clock starting at serverTime.</summary>
     public static string PlayAt(string data, string serverTime, params string[] commands) { return PlayWithServer(data, null, commands, serverTime); }
 
-    /// <summary>As Play, with the game's server at serverUrl instead of the stand-in. An unhandled exception fails the test.</summary>
+    /// <summary>As Play, with the game's server at serverUrl instead of the stand-in.</summary>
     public static string PlayWithServer(string data, string serverUrl, string[] commands, string serverTime = null)
     {
         var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
@@ -62,9 +62,7 @@ public static class Game
             p.StandardInput.WriteLine("quit");
             p.StandardInput.Close();
             if (!p.WaitForExit(180000)) { p.Kill(true); throw new TimeoutException("the game did not quit"); }
-            var exception = Regex.Match(output.Result, @"(?m)^Exception: .*");
-            if (exception.Success) throw new InvalidOperationException("the game threw: " + exception.Value);
-            return output.Result;
+            return Checked(output.Result);
         }
     }
 
@@ -85,7 +83,15 @@ public static class Game
         lock (gate)
         {
             Boot();
-            return Capture(() => { foreach (var c in commands) console.Execute(c); });
+            return Checked(Capture(() => { foreach (var c in commands) console.Execute(c); }));
         }
+    }
+
+    /// <summary>The output, unless the game printed an unhandled exception (the engine stand-in's "Exception: " lines).</summary>
+    static string Checked(string output)
+    {
+        var exception = Regex.Match(output, @"(?m)^Exception: .*");
+        if (exception.Success) throw new InvalidOperationException("the game threw: " + exception.Value);
+        return output;
     }
 }
