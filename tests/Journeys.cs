@@ -118,6 +118,20 @@ public static class Journeys
         "click UI Root/OpenServiceAward(Clone)/BackBtn",
     };
 
+    /// <summary>In the item shop: two refreshes spend 100 diamonds (the total-spend page's first tier), then back to the hub.</summary>
+    public static readonly string[] SpendHundredDiamonds =
+    {
+        "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
+        "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
+        "click UI Root/ShopPanel(Clone)/BackBtn", "wait 1",
+    };
+
+    /// <summary>On the hub: the skills panel's guide, one upgrade, then back (leaving the panel sends the player's power).</summary>
+    public static readonly string[] SkillsGuide =
+    {
+        "click UI Root/SkillBtn", "wait 1", "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
+    };
+
     /// <summary>Logging in again with the remembered account.</summary>
     public static readonly string[] Return = { "wait 3", "click UI Root/Start/StartGame", "wait 3" };
 

@@ -33,10 +33,7 @@ public class LaunchEventTest
         var output = Game.Play(AfterTheTutorial(), Script(Return, new[] { "click UI Root/SevenDaySignPanel(Clone)/BackBtn" }, page, new[]
         {
             "click " + Tier + "/ReceiveBtn", "click UI Root/OpenServiceAward(Clone)/BackBtn", "wait 1", "click UI Root/Map/Shop", "wait 1",
-            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
-            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",   // 100 diamonds spent
-            "click UI Root/ShopPanel(Clone)/BackBtn", "wait 1",
-        }, page, new[] { "click " + Tier + "/ReceiveBtn", "click " + Tier + "/ReceiveBtn", "click UI Root/OpenServiceAward(Clone)/BackBtn", "wait 1", "show UI Root/gold" }));
+        }, SpendHundredDiamonds, page, new[] { "click " + Tier + "/ReceiveBtn", "click " + Tier + "/ReceiveBtn", "click UI Root/OpenServiceAward(Clone)/BackBtn", "wait 1", "show UI Root/gold" }));
         Assert.Contains("no active object " + Tier + "/ReceiveBtn", output);   // before 100 are spent, and once taken
         Assert.Contains("gold [20000]", output);                                // the tier's gold, once (not before, not twice)
     }

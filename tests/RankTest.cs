@@ -8,11 +8,9 @@ public class RankTest
     [Fact]
     public void ThePowerRankingListsTheStoredPlayersInOrder()
     {
-        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
+        // leaving a panel (here the skills guide's) sends the player's power to the server
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[] { "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "show UI Root/nickName" }, SkillsGuide, new[]
         {
-            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "show UI Root/nickName",
-            // leaving a panel (here the skills guide's) sends the player's power to the server
-            "click UI Root/SkillBtn", "wait 1", "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
             "click UI Root/RankBtn", "wait 1", "show UI Root/RankPanel(Clone)/ListItems",
             "click UI Root/RankPanel(Clone)/HurtRankBtn", "show UI Root/RankPanel(Clone)/RankLabel",
         }));

@@ -40,12 +40,8 @@ public class SkillsTest
     [Fact]
     public void ALockedSkillOffersNoUpgrade()
     {
-        var output = Game.Play(AfterTheTutorial(), Script(Return, new[]
-        {
-            "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/SkillBtn", "wait 1",
-            "click NewGamePanel(Clone)/HightLight/UpSkillBtn", "click NewGamePanel(Clone)/HightLight/BackBtn", "wait 1",
-            "click UI Root/SkillBtn", "wait 1", "click " + Panel + "SkillsList/SkillItem#2", "show " + Panel,
-        }));
+        var output = Game.Play(AfterTheTutorial(), Script(Return, new[] { "click UI Root/SevenDaySignPanel(Clone)/BackBtn" }, SkillsGuide,
+            new[] { "click UI Root/SkillBtn", "wait 1", "click " + Panel + "SkillsList/SkillItem#2", "show " + Panel }));
         Assert.Contains("SkillNameLabel [裂地斩]", output);   // locked: its unlock shows, its upgrade doesn't
         Assert.Contains("UnlockBtn", output);
         Assert.DoesNotContain("UpSkillBtn", output);

@@ -57,9 +57,9 @@ public class TitleTest
             "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "click UI Root/Map/Shop", "wait 1",
             "click UI Root/ShopPanel(Clone)/ShopItems/ShopItem", "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn",   // 8 skill stones, 16000 gold
             "click UI Root/ShopPanel(Clone)/EquipCompose(Clone)/EquipComposeBtn",
-            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",
-            "click UI Root/ShopPanel(Clone)/RefreshBtn", "click UI Root/ShopPanel(Clone)/RefreshPanel/SureBtn",   // 100 diamonds spent
-            "click UI Root/ShopPanel(Clone)/BackBtn", "wait 1", "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn7",
+        }, SpendHundredDiamonds, new[]
+        {
+            "click UI Root/ActivityBtn", "wait 1", "click UI Root/OpenServiceAward(Clone)/AwardBtn7",
             "click UI Root/OpenServiceAward(Clone)/Page7/Items/TotalUseDiamondItem(Clone)/ReceiveBtn",   // the 100 tier: 20000 gold, chips
         }));
         var again = Game.Play(data, Script(Return, new[] { "show UI Root/gold" }));
