@@ -51,6 +51,7 @@ public class BoundingBoxFollower : MonoBehaviour
 
     void OnEnable()
     {
+        Build();
         following = false;
     }
 
