@@ -40,8 +40,7 @@ public class InstanceZonesTest
                 "click " + Open + "/TreasureOpenBtn", "click " + Open + "/TreasureOpenBtn", "click " + Open + "/TreasureOpenBtn", "wait 1",
                 "click UI Root/Map/raids", "wait 2", "show " + Panel + "MapStateLabels0", "show " + Panel + "MapStateLabels2",
                 "click " + Panel + "ChallengesBtn1", "click " + Panel + "SelectionDifficulty/Item2", "wait 1", "scene",
-            }, Fight(8), new[]
-            {
+                "click UI Root/GameScenePanel/AutoBtn", "wait 90",   // won on auto
                 "show UI Root/GameOverScore(Clone)/ScoreStar", "click UI Root/GameOverScore(Clone)/SureBtn", "wait 3",   // back to the dungeons
                 "show UI Root/gold", "show " + Panel + "MapStateLabels0", "click " + Panel + "ChallengesBtn1", "show " + Panel + "SelectionDifficulty/Item2",
             }, sweep, sweep, new[]

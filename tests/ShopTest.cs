@@ -1,5 +1,5 @@
 // J16 item shop: a purchase refused when short, one paid for with gold, and the refresh's rising price; a diamond item
-// refused when short, its dialog offering the recharge store.
+// refused when short, its dialog offering the recharge store; a row bought out is restocked at 12:00.
 using Xunit;
 using static Journeys;
 
@@ -31,5 +31,20 @@ public class ShopTest
         Assert.Contains("text [钻石不足，请充值钻石!]", output);
         Assert.Contains("DescLabel [[DEDA78]购买[-][0dfaff]白银护甲[-][DEDA78],需要100钻石[-]]", output);   // a diamond item of the new stock
         Assert.Contains("BuyBtnTxtLabel [月卡 ￥30]", output);                     // its short dialog's yes opens the recharge store
+    }
+
+    [Fact]
+    public void ARowBoughtOutIsRestockedAtTheFirstLoginAfterNoonNotBefore()
+    {
+        var data = AfterTheTutorial();
+        var row = "UI Root/ShopPanel(Clone)/ShopItems/ShopItem#2";
+        string[] shop = { "click UI Root/SevenDaySignPanel(Clone)/BackBtn", "show UI Root/RedPoints14", "click UI Root/Map/Shop", "wait 1", "show " + row };
+        Game.PlayAt(data, "2030-01-08T10:00:00+08:00", Script(Return, shop, new[] { "click " + row, "click UI Root/ShopPanel(Clone)/BuyPanel/BuyBtn", "wait 1" }));
+        var before = Game.PlayAt(data, "2030-01-08T11:00:00+08:00", Script(Return, shop));
+        Assert.Contains("SellOutIcon", before);
+        Assert.DoesNotMatch("(?m)^RedPoints14", before);                          // the hub's shop red dot
+        var after = Game.PlayAt(data, "2030-01-08T13:00:00+08:00", Script(Return, shop));
+        Assert.DoesNotContain("SellOutIcon", after);
+        Assert.Matches("(?m)^RedPoints14", after);
     }
 }

@@ -742,18 +742,27 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
         selfData.GetRoleInfo().ResetCurrentPro();
         UpdateRoleSkillPro();
 
-        // 上次登录（服务器时间）不是今天：新的一天（内功次数在其重置时刻之后），跨月则新的一月
-        System.DateTime pre = GameTimer.CreateServerDataTime(tempLoginTime), today = GameTimer.GetServerDataTime();
-        if (tempLoginTime > 0 && pre.Date != today.Date)
+        preLoginTime = tempLoginTime;
+        CheckResetTime();
+        SetPreLoginTime(GameTimer.getTime());
+    }
+
+    // 上次登录或检查（服务器时间）之后：跨月则新的一月，跨日则新的一天，其间转过的每个整点（至多一天）
+    public void CheckResetTime()
+    {
+        long last = preLoginTime, now = GameTimer.getTime();
+        if (selfData == null || last <= 0 || now / 3600 == last / 3600)
+            return;
+        preLoginTime = now;
+        System.DateTime pre = GameTimer.CreateServerDataTime(last), today = GameTimer.CreateServerDataTime(now);
+        if (pre.Date != today.Date)
         {
             if (pre.Month != today.Month || pre.Year != today.Year)
                 ResetMonthSys();
             ResetDaySys();
         }
-        int h = GameConfig.RESET_INFORCE_TIME;   // 内功次数：上次登录后过了其重置时刻
-        if (tempLoginTime > 0 && pre.AddHours(-h).Date != today.AddHours(-h).Date)
-            ResetHourSys(h);
-        SetPreLoginTime(GameTimer.getTime());
+        for (long i = 1; i <= Math.Min(now / 3600 - last / 3600, 24); i++)
+            ResetHourSys(pre.Hour + (int)i);
     }
 
     ObscuredInt SevenCount;

@@ -169,6 +169,7 @@ public class GameMainThread : MonoBehaviour {
     {
         Singleton<HttpConnection>.Instance.Update();
         Singleton<PlayerData>.Instance.UpdateFight();
+        Singleton<PlayerData>.Instance.CheckResetTime();
     }
 
     public void RunTimer()
