@@ -1,8 +1,9 @@
 // J10 equipment: the strengthen guide's first strengthen raises the helmet and the player's stats; a strengthen fails as
 // the strengthen table's odds say (the engine stand-in's Random is seeded, so a run draws the same); once the strengthen
 // stones run out (one-key to level 10, then on past it) strengthening is refused. A ring bought in the shop is worn by
-// the new item's guide and the stats rise; suit 2 keeps the old ring; no fashion yet. At level 10 the advance guide leads
-// to an advance paid with the helmet's four chips; without chips (and below level 10 again) the next one is refused.
+// the new item's guide and the stats rise; suit 2 keeps the old ring; no fashion yet; a chip's suit is its armour's. At
+// level 10 the advance guide leads to an advance paid with the helmet's four chips; without chips (and below level 10
+// again) the next one is refused.
 using Xunit;
 using static Journeys;
 
@@ -57,7 +58,9 @@ public class EquipmentTest
             "click " + Panel + "SuitBtn2", "show " + Panel + "property/atk", "show " + Panel + "Ring/NameLabel",
             "click " + Panel + "SuitBtn1", "show " + Panel + "property/atk",
             "click " + Panel + "EquipExplainBtn", "show " + Panel + "TipPanel", "click " + Panel + "TipPanel/TipSureBtn",
-            "click " + Panel + "LatestFashionBtn", "show Tips(Clone)", "click " + Panel + "BackBtn", "wait 1", "show UI Root/EquipPanel(Clone)",
+            "click " + Panel + "LatestFashionBtn", "show Tips(Clone)",
+            "click " + Panel + "Clothes", "click " + Panel + "ItemList/item#2", "click " + Panel + "SuitShowBtn", "show " + Panel + "SuitPanel/TitleLabel",
+            "click " + Panel + "BackBtn", "wait 1", "show UI Root/EquipPanel(Clone)",
         }));
         Assert.Contains("atk [560]", output);
         Assert.Contains("tipLabel [点击装备，可更换当前装备]", output);   // the new item's guide
@@ -68,6 +71,7 @@ public class EquipmentTest
         Assert.Contains("atk [610]", output);                           // suit 1 again
         Assert.Contains("TipSureBtn", output);
         Assert.Contains("label [尚未获得时装，充值VIP15赠送时装齐天大圣套！]", output);
+        Assert.Contains("TitleLabel [白银套装]", output);                // a chip (白银护甲碎片) shows the suit of the armour it makes
         Assert.Contains("no active object UI Root/EquipPanel(Clone)", output);
         // saved: the next login shows the ring worn
         var again = Game.Play(data, Script(Return, new[]

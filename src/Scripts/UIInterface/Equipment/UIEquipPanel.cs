@@ -563,7 +563,8 @@ public class UIEquipPanel : ButtonInterface {
                 break;
             case "SuitShowBtn":
                 SuitPanel.gameObject.SetActive(true);
-                SuitPanel.ShowSuit(currentEquip.GetInfo());
+                ItemInfo suitInfo = currentEquip.GetInfo();
+                SuitPanel.ShowSuit(suitInfo.GetItemType() == ItemType.EQUIP_CHIP ? new ItemInfo(suitInfo.GetCompId(), 0, false, true) : suitInfo);
                 break;
             case "SuitPanel":
                 SuitPanel.gameObject.SetActive(false);
