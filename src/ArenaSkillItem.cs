@@ -57,7 +57,7 @@ public class ArenaSkillItem :UIDragDropItem
         this.transform.localPosition = oldPos;
         this.transform.localScale = oldScale;
         if (DragEndBack != null)
-            DragEndBack( surface.name,this);
+            DragEndBack(surface != null ? surface.name : string.Empty, this);
     }
 
     Vector3 oldScale;
