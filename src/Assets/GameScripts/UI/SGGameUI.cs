@@ -1126,6 +1126,8 @@ public class TotalUseDiamondItem : ButtonInterface
     /// <param name="info"></param>
     void ShowItem(ItemInfo info)
     {
+        if ((info.GetItemType() == ItemType.EQUIP || info.GetItemType() == ItemType.EQUIP_CHIP) && !Singleton<PlayerData>.Instance.selfData.IsMan())
+            info = new ItemInfo(info.GetId() + 78);
         if (info.GetItemType() == ItemType.EQUIP)
         {
             TipTools.ShowEquipItemShow(info);
