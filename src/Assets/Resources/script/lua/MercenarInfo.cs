@@ -253,7 +253,7 @@ public class MercenarInfo : BaseInfo
             gold += GetConfig().GetLevupNeedGold(i);
             if (gold > tg)
             {
-                index = i-1;
+                index = i;
                 break;
             }
         }
@@ -315,7 +315,7 @@ public class MercenarInfo : BaseInfo
 
     public bool UseChip()
     {
-        if (GetChips() >= GetlevupNeedChip())
+        if (CheckAllowUpdrageStar() && GetChips() >= GetlevupNeedChip())
         {
             Singleton<PlayerData>.Instance.GetBag().UseMercenarChip(GetConfig().ChipID, GetlevupNeedChip());
             AddStarLv();
