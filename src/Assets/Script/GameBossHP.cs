@@ -75,7 +75,7 @@ public class GameBossHP : ButtonInterface
 			return;
 		}
 		Debug.Log("END");
-		if (this.HPList[0] <= 0)
+		if (this.HPList[0] <= 0 && this.HPList.Count > 1)
 		{
 			this.HPList[1] += this.HPList[0];
 			this.colorCount++;
@@ -89,14 +89,14 @@ public class GameBossHP : ButtonInterface
 	{
 		if (this.colorCount % 2 == 1)
 		{
-			this.HP1.width = this.oneHP;
+			this.HP1.width = this.hpWidth;
 			this.HP1.color = Utils.ParseColorType(this.colors[this.colorCount % 3]);
 			this.HP1.depth = this.oldHP2Depth;
 			this.HP2.depth = this.oldHP1Depth;
 		}
 		else
 		{
-			this.HP2.width = this.oneHP;
+			this.HP2.width = this.hpWidth;
 			this.HP2.color = Utils.ParseColorType(this.colors[this.colorCount % 3]);
 			this.HP1.depth = this.oldHP1Depth;
 			this.HP2.depth = this.oldHP2Depth;
