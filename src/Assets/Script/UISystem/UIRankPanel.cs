@@ -307,7 +307,7 @@ public class UIRankPanel : ButtonInterface
             for (int i = 0; i < RankMercenaryIcons.Length; i++)
             {
                 RankMercenaryIcons[i].gameObject.SetActive(true);
-                if (lm[i] == null)
+                if (i >= lm.Count || lm[i] == null)
                 {
                     RankMercenaryIcons[i].gameObject.SetActive(false);
                     continue;
