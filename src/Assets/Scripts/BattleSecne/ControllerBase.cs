@@ -1255,7 +1255,7 @@ public class ControllerBase : MonoBehaviour, IStateChange
             EffectFengYin.Play();
         }
 
-        if (FaceToRight)
+        if (FaceToRight && EffectFengYin != null)
         {
             EffectFengYin.transform.localEulerAngles = new Vector3(0, 180, 0);
         }
@@ -1632,7 +1632,7 @@ public class ControllerBase : MonoBehaviour, IStateChange
                 crit = 1.2f;
             }
 
-            damage *= info.CritDamage;
+            damage *= crit;
         }
 
         damage /= info.aSkillConfig.Combo;
