@@ -11,6 +11,10 @@ public class WeightRandomSelector : Composite {
     private int nextTaskIndex = 0;
 
 
+    public override void OnStart() {
+        OnAwake();
+    }
+
     public override void OnAwake() {
         float totalWeight = 0;
         foreach (var item in weightList) {
