@@ -24,7 +24,7 @@ public class RolePropertyUI : MonoBehaviour {
 	public UILabel dark;
 
 	protected string ToFloatString(float f, string append) {
-		var ss = f.ToString ("f2").Split ('.');
+		var ss = f.ToString ("f2", System.Globalization.CultureInfo.InvariantCulture).Split ('.');
 		string r = "";
 		if( ss[1] == "00" ){
 			r = ss[0] + append;
