@@ -148,7 +148,7 @@ public class EffectController : MonoBehaviour, IStateChange
     {
         if (isFollow)
         {
-            if (Ctrl.FaceToRight)
+            if (Ctrl.FaceToRight == (Ctrl is ControllerPlayer))
             {
                 gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
             }
@@ -299,6 +299,11 @@ public class EffectController : MonoBehaviour, IStateChange
     public virtual void HideEffect()
     {
         GetComponent<SkeletonAnimator>().skeleton.a = 0.0f;
+        if (isSkillStart && !isSkillEnd)
+        {
+            Singleton<GameManager>.Instance.Scene.HideMask();
+            isSkillEnd = true;
+        }
         Ctrl.effectCtrl = null;
 
         gameObject.SetActive(false);// 技能结束关闭
