@@ -13,10 +13,10 @@ public static class ToolsMath
 		{
 
 				if (Mathf.Abs (r2) <= tolerance) {
-						if (r1 > tolerance) {
+						if (Mathf.Abs (r1) > tolerance) {
 								return false;
 						}
-				} else if (Mathf.Abs (r1 / r2) - 1.0 > tolerance) {
+				} else if (Mathf.Abs (r1 / r2 - 1.0f) > tolerance) {
 						return false;
 				}
 				return true;
@@ -26,10 +26,10 @@ public static class ToolsMath
 		{
 				float tolerance = 0.00000000001f;
 				if (Mathf.Abs (r2) <= tolerance) {
-						if (r1 > tolerance) {
+						if (Mathf.Abs (r1) > tolerance) {
 								return false;
 						}
-				} else if (Mathf.Abs (r1 / r2) - 1.0 > tolerance) {
+				} else if (Mathf.Abs (r1 / r2 - 1.0f) > tolerance) {
 						return false;
 				}
 				return true;
