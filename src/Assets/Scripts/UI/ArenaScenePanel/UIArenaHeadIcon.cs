@@ -129,6 +129,10 @@ public class UIArenaHeadIcon : MonoBehaviour
 
     public bool GetIsCD(int index)
     {
+        if (ArenaSkillIcons[index - 1] == null)
+        {
+            return false;
+        }
         return !ArenaSkillIcons[index-1].GetIsCD();
     }
 
