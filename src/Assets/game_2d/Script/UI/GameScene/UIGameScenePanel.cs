@@ -229,7 +229,7 @@ public class UIGameScenePanel : ButtonInterface
                 if (Mathf.CeilToInt(bossSkillTime) == 0)
                 {
                     bossSkillTime = 0;
-                    BossBtn.SetActive(false);
+                    BossBtn.SetActive(true);
                     BossBtnAnim.SetActive(true);
                 }
             }
