@@ -60,7 +60,7 @@ public class AttributeConfig : ConfigBase
 	}
 	
 	private string ToFloatString(float f, string append){
-		string[] strs = f.ToString("f2").Split(new[]{'.'});
+		string[] strs = f.ToString("f2", System.Globalization.CultureInfo.InvariantCulture).Split(new[]{'.'});
 		string str = "";
 		if(strs[1] == "00")
 			str = strs[0] + append;
