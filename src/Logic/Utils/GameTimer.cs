@@ -14,7 +14,7 @@ public class GameTimer{
 	}
     public static void SynTime(long l)
     {
-        timeDif = getTime() - l;
+        timeDif = getTime() + (long)timeDif - l;
     }
 
     public static System.DateTime GetServerDataTime()

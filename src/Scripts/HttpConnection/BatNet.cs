@@ -114,7 +114,6 @@ public class BatNet : Singleton<BatNet>
     {
         Send(Command.TIMESTAMP, rp =>
         {
-            GameTimer.timeDif = 0;
             GameTimer.SynTime(rp.GetResData<TimeStamp>().timestamp);
             callback();
         }, true);
