@@ -93,7 +93,7 @@ public class NorTools
         long timeDiff = getCurrentTimeScond(true) - l;//ms级
         if (timeDiff < 0)
         {
-            timeDiff = 10000 + timeDiff;
+            timeDiff = 100000 + timeDiff;
         }
         float time = timeDiff / 1000f;//10倍秒级别
         return time;
