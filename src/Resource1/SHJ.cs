@@ -42,6 +42,11 @@ public class FileDB
     {
         if (saveObj == null)
         {
+            LoadFile(ConstSavePath);
+        }
+
+        if (saveObj == null)
+        {
             saveObj = new SaveObject(true);
         }
 
@@ -90,7 +95,12 @@ public class FileDB
     /// <returns></returns>
     public static bool HasKey(string key)
     {
-        return saveObj.saveFile.ContainsKey(key);
+        if (saveObj == null)
+        {
+            LoadFile(ConstSavePath);
+        }
+
+        return saveObj != null && saveObj.saveFile.ContainsKey(key);
     }
 
     //function to delete the key
