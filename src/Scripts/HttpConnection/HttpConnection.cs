@@ -134,14 +134,19 @@ public class HttpProxy
         if (response != null && response.StatusCode == 200 && request.State == HTTPRequestStates.Finished)
         {
 
-            System.Text.Encoding encode = System.Text.Encoding.UTF8;
-            string resultJson = encode.GetString(System.Convert.FromBase64String(response.DataAsText));
-            if (preCallBack != null)
+            try
             {
-                preCallBack(new ResponsePackage(preOrder, resultJson));
+                System.Text.Encoding encode = System.Text.Encoding.UTF8;
+                string resultJson = encode.GetString(System.Convert.FromBase64String(response.DataAsText));
+                if (preCallBack != null)
+                {
+                    preCallBack(new ResponsePackage(preOrder, resultJson));
+                }
             }
-
-            Cancel();
+            finally
+            {
+                Cancel();
+            }
         }
         else
         {
