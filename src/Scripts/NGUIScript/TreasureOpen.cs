@@ -90,9 +90,11 @@ public class TreasureOpen : ButtonInterface {
         int randomIndex = UnityEngine.Random.Range(0, totalWeight[type - 1]);
         List<ChestConfig> temp = chestList[type - 1];
         int index = -1;
+        int cum = 0;
         for (int i = 0; i < temp.Count; i++) {
-            int tw = temp[i].tempWeight;
-            if (randomIndex == tw) {
+            cum += BoxWeight(temp[i], type);
+            int tw = cum;
+            if (randomIndex < tw) {
                 index = i;
                 break;
             }
@@ -133,6 +135,12 @@ public class TreasureOpen : ButtonInterface {
         n = Singleton<PlayerData>.Instance.GetBag().AddItem(n, true);
         return n;
 
+    }
+
+    private int BoxWeight(ChestConfig c, int type) {
+        if (type == 1) return c.CompId1;
+        if (type == 2) return c.CompId2;
+        return c.CompId3;
     }
 
     private void AnimationEnd(Spine.AnimationState state, int trackIndex) {
