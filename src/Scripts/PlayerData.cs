@@ -1380,6 +1380,9 @@ Debug.Log("arenaShopRefreshCount " + arenaShopRefreshCount);
             multReward = 1;
         }
 
+        if (Singleton<PlayerData>.Instance.serverData.dropDouble == null)
+            return 1;
+
         if (GameTimer.getTime() > Singleton<PlayerData>.Instance.serverData.dropDouble.endingTime || GameTimer.getTime() < Singleton<PlayerData>.Instance.serverData.dropDouble.startTime)
         {
             multReward = 1;
