@@ -446,6 +446,8 @@ public class UIEquipPanel : ButtonInterface {
             case "StrengthenBtn":
                 if(isGuide)
                     NoviceGuide.ClearHightLight();
+                if (currentEquip == null)
+                    break;
                 if (currentEquip.GetInfo().GetItemType() == ItemType.EQUIP)
                 {
                     Equipment.SetActive(false);
@@ -461,6 +463,8 @@ public class UIEquipPanel : ButtonInterface {
             case "AdvancedBtn":
                 if (isGuide)
                     NoviceGuide.ClearHightLight();
+                if (currentEquip == null)
+                    break;
                 if (currentEquip.GetInfo().GetItemType() == ItemType.EQUIP)
                 {
                     if (currentEquip.GetInfo().GetRare() != (int)GameConfig.MAX_RARE)
@@ -499,6 +503,8 @@ public class UIEquipPanel : ButtonInterface {
                 {
                     UseEquipEndNoviceGuide();
                 }
+                if (currentEquip == null)
+                    break;
                 if (currentEquip.GetInfo().GetItemType() == ItemType.EQUIP_CHIP)
                 {
                     Debug.Log("获取途径");
@@ -546,7 +552,7 @@ public class UIEquipPanel : ButtonInterface {
                 }
                 else
                 {
-                    if(!AdvancedTest(currentEquip.GetInfo()))
+                    if(currentEquip == null || !AdvancedTest(currentEquip.GetInfo()))
                     {
                         backAction();
                     }
@@ -562,6 +568,8 @@ public class UIEquipPanel : ButtonInterface {
                 TipPanel2.SetActive(false);
                 break;
             case "SuitShowBtn":
+                if (currentEquip == null)
+                    break;
                 SuitPanel.gameObject.SetActive(true);
                 ItemInfo suitInfo = currentEquip.GetInfo();
                 SuitPanel.ShowSuit(suitInfo.GetItemType() == ItemType.EQUIP_CHIP ? new ItemInfo(suitInfo.GetCompId(), 0, false, true) : suitInfo);
