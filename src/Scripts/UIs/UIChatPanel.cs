@@ -55,6 +55,7 @@ public class UIChatPanel : ButtonInterface
 			} else {
 				go = chatLabels [0];
 				chatLabels.RemoveAt (0);
+				chatLabels.Add (go);
 			}
 			go.GetComponent<ChatLabel> ().Init (list [i] [0], list [i] [1]);
 			go.transform.SetParent (ChatItems, false);
@@ -207,6 +208,7 @@ public class UIChatPanel : ButtonInterface
 		} else {
 			go = chatLabels [0];
 			chatLabels.RemoveAt (0);
+			chatLabels.Add (go);
 		}
 		GotyeManager.Instance.GetOldMessageList ().Add (new string[]{ nickName, chat });
 		go.GetComponent<ChatLabel> ().Init (nickName, chat);
