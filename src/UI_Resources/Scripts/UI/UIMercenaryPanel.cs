@@ -234,7 +234,7 @@ public class UIMercenaryPanel : ButtonInterface
             mercenary.name = "MercenaryIcon";
             mercenary.SetActive(true);
             MercenaryIcon scr = mercenary.GetComponent<MercenaryIcon>();
-            scr.Init(IconClick, ChangeMercenary, l[0], true);
+            scr.Init(IconClick, ChangeMercenary, Mercenarys[0].GetComponent<MercenaryIcon>().GetInfo(), true);
             scr.SetBtnBin(gameObject);
             scr.SetIsUsed(false);
             NoviceGuide.SetHightLight(mercenary.transform, "点击佣兵头像并向上拖拽，可使佣兵上阵");
