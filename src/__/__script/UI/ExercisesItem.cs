@@ -174,7 +174,10 @@ public class ExercisesItem : ButtonInterface
   private void StopUpgrade()
   {
     ExerciseInfo reiInfo = Singleton<PlayerData>.Instance.GetUpgradeExciseInfo();
-    reiInfo.SetStop();
+    if (reiInfo != null)
+    {
+      reiInfo.SetStop();
+    }
     if (reiInfo != null && refreshExer != null)
     {
       refreshExer();
