@@ -78,16 +78,16 @@ public class BaseProperty
 	{
 		hp = bp.GetHp(false);
 		mp = bp.GetMp(false);
-		atk = bp.GetAtk(false);
-		def = bp.GetDef(false);
+		atk = bp.GetAtk(!b);
+		def = bp.GetDef(!b);
 		critOdds = bp.GetCritOdds();
 		crit = bp.GetCrit();
 		accuracy = bp.GetAccuracy();
 		dodge = bp.GetDodge();
 		vertigo = bp.GetVertigo();
-		vertigoTime = bp.GetVertigoTime(false);
+		vertigoTime = bp.GetVertigoTime(!b);
 		block = bp.GetBlock();
-		speed = bp.GetSpeed(false);
+		speed = bp.GetSpeed(!b);
 		hpMult = bp.GetHpMult();
 		mpMult = bp.GetMpMult();
 		atkMult = bp.GetAtkMult();
