@@ -115,6 +115,7 @@ public class UITaskPanel : ButtonInterface
         {
             Btns[i].spriteName = "noimage";
         }
+        btnIndex = -1;
         //设置小红点
         SetRedPoints();
         //设置回调
