@@ -1,9 +1,7 @@
 using UnityEngine;
 
-// Token: 0x020006CE RID: 1742
 public class ComboNum : MonoBehaviour
 {
-	// Token: 0x06003717 RID: 14103 RVA: 0x001C69A4 File Offset: 0x001C4DA4
 	public void SetNum(int num)
 	{
 		this.TS.ResetToBeginning();
@@ -23,9 +21,7 @@ public class ComboNum : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04003589 RID: 13705
 	public UISprite[] Nums;
 
-	// Token: 0x0400358A RID: 13706
 	public TweenScale TS;
 }

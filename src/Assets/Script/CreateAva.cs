@@ -4,10 +4,8 @@ using System.Text;
 using Spine;
 using UnityEngine;
 
-// Token: 0x020005ED RID: 1517
 public class CreateAva : ButtonInterface
 {
-	// Token: 0x06003339 RID: 13113 RVA: 0x001A2914 File Offset: 0x001A0D14
 	private void Start()
 	{
 		this.list = GameDB.GetAllNames();
@@ -17,7 +15,6 @@ public class CreateAva : ButtonInterface
 		this.SetManOrWoman(true);
 	}
 
-	// Token: 0x0600333A RID: 13114 RVA: 0x001A2978 File Offset: 0x001A0D78
 	public void ChangeValue()
 	{
 		string text = this.username.value;
@@ -34,25 +31,21 @@ public class CreateAva : ButtonInterface
 		this.username.value = text;
 	}
 
-	// Token: 0x0600333B RID: 13115 RVA: 0x001A29F8 File Offset: 0x001A0DF8
 	public int GetRoleID()
 	{
 		return this.roleId;
 	}
 
-	// Token: 0x0600333C RID: 13116 RVA: 0x001A2A10 File Offset: 0x001A0E10
 	public void init(Action<PlayerPackage_R2> ac)
 	{
 		this.callBack = ac;
 	}
 
-	// Token: 0x0600333D RID: 13117 RVA: 0x001A2A1C File Offset: 0x001A0E1C
 	private void ProcInit(ResponsePackage obj)
 	{
 		this.callBack(this.pr);
 	}
 
-	// Token: 0x0600333E RID: 13118 RVA: 0x001A2A38 File Offset: 0x001A0E38
 	private void PrcoCreate(ResponsePackage obj)
 	{
 		if (this.username.value == "")
@@ -134,7 +127,6 @@ public class CreateAva : ButtonInterface
 		}
 	}
 
-	// Token: 0x0600333F RID: 13119 RVA: 0x001A2E58 File Offset: 0x001A1258
 	private void SaveLevel(ResponsePackage obj)
 	{
 		this.pr.nLevelList = this.nLevelList;
@@ -146,7 +138,6 @@ public class CreateAva : ButtonInterface
 		});
 	}
 
-	// Token: 0x06003340 RID: 13120 RVA: 0x001A2EB4 File Offset: 0x001A12B4
 	public override void procTouchUp(GameObject n)
 	{
 		switch (n.name)
@@ -189,13 +180,11 @@ public class CreateAva : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003341 RID: 13121 RVA: 0x001A3174 File Offset: 0x001A1574
 	private void CheckName(bool b)
 	{
 		TipTools.ShowTip("此昵称已被注册，请更换", 2f);
 	}
 
-	// Token: 0x06003342 RID: 13122 RVA: 0x001A3190 File Offset: 0x001A1590
 	private void SetManOrWoman(bool isMan = true)
 	{
 		if (isMan)
@@ -224,7 +213,6 @@ public class CreateAva : ButtonInterface
 		this.Woman.SetActive(!isMan);
 	}
 
-	// Token: 0x06003343 RID: 13123 RVA: 0x001A328C File Offset: 0x001A168C
 	private void RandomName()
 	{
 		this.Random.state.ClearTracks();
@@ -239,7 +227,6 @@ public class CreateAva : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003344 RID: 13124 RVA: 0x001A3300 File Offset: 0x001A1700
 	private void RandomAnimEnd(Spine.AnimationState aState, int trackIndex)
 	{
 		this.isEnd = false;
@@ -258,7 +245,6 @@ public class CreateAva : ButtonInterface
 		this.Random.state.AddAnimation(trackIndex + 1, "saizi1", true, 0f);
 	}
 
-	// Token: 0x06003345 RID: 13125 RVA: 0x001A33A8 File Offset: 0x001A17A8
 	private string GetSurname()
 	{
 		string text = "NaN";
@@ -270,7 +256,6 @@ public class CreateAva : ButtonInterface
 		return text;
 	}
 
-	// Token: 0x06003346 RID: 13126 RVA: 0x001A33F8 File Offset: 0x001A17F8
 	private string GetMan()
 	{
 		string text = "NaN";
@@ -282,7 +267,6 @@ public class CreateAva : ButtonInterface
 		return text;
 	}
 
-	// Token: 0x06003347 RID: 13127 RVA: 0x001A3448 File Offset: 0x001A1848
 	private string GetWoman()
 	{
 		string text = "NaN";
@@ -294,66 +278,45 @@ public class CreateAva : ButtonInterface
 		return text;
 	}
 
-	// Token: 0x04003202 RID: 12802
 	private string type = "soldier";
 
-	// Token: 0x04003203 RID: 12803
 	public UIInput username;
 
-	// Token: 0x04003204 RID: 12804
 	public SkeletonAnimation ManPlayer;
 
-	// Token: 0x04003205 RID: 12805
 	public TweenPosition ManPlayerTP;
 
-	// Token: 0x04003206 RID: 12806
 	public TweenScale ManPlayerTS;
 
-	// Token: 0x04003207 RID: 12807
 	public SkeletonAnimation WomanPlayer;
 
-	// Token: 0x04003208 RID: 12808
 	public TweenPosition WomanPlayerTP;
 
-	// Token: 0x04003209 RID: 12809
 	public TweenScale WomanPlayerTS;
 
-	// Token: 0x0400320A RID: 12810
 	public SkeletonAnimation Random;
 
-	// Token: 0x0400320B RID: 12811
 	public UILabel DescLabel;
 
-	// Token: 0x0400320C RID: 12812
 	public GameObject Man;
 
-	// Token: 0x0400320D RID: 12813
 	public GameObject Woman;
 
-	// Token: 0x0400320E RID: 12814
 	private int manDepth;
 
-	// Token: 0x0400320F RID: 12815
 	private Action<PlayerPackage_R2> callBack;
 
-	// Token: 0x04003210 RID: 12816
 	private PlayerPackage_R2 pr;
 
-	// Token: 0x04003211 RID: 12817
 	private List<nLevelData> nLevelList;
 
-	// Token: 0x04003212 RID: 12818
 	private string manName = "";
 
-	// Token: 0x04003213 RID: 12819
 	private string womanName = "";
 
-	// Token: 0x04003214 RID: 12820
 	private int roleId;
 
-	// Token: 0x04003215 RID: 12821
 	private List<NameConfig> list;
 
-	// Token: 0x04003216 RID: 12822
 	private bool isEnd = false;
 }

@@ -1,30 +1,25 @@
 using System;
 using UnityEngine;
 
-// Token: 0x020005FD RID: 1533
 public class Regist : ButtonInterface
 {
-	// Token: 0x0600338D RID: 13197 RVA: 0x001A4F2C File Offset: 0x001A332C
 	private void Start()
 	{
 		UIEventListener uieventListener = UIEventListener.Get(this.DisplayPasswordToggle);
 		uieventListener.onClick = new UIEventListener.VoidDelegate(this.DisPlayPasswordBtnClick);
 	}
 
-	// Token: 0x0600338E RID: 13198 RVA: 0x001A4F58 File Offset: 0x001A3358
 	public void SetCallBack(Action callBack)
 	{
 		this.registCallBack = callBack;
 	}
 
-	// Token: 0x0600338F RID: 13199 RVA: 0x001A4F64 File Offset: 0x001A3364
 	private void DisPlayPasswordBtnClick(GameObject toggle)
 	{
 		this.pwd.inputType = ((!toggle.GetComponent<UIToggle>().value) ? UIInput.InputType.Password : UIInput.InputType.Standard);
 		this.pwd.UpdateLabel();
 	}
 
-	// Token: 0x06003390 RID: 13200 RVA: 0x001A4F98 File Offset: 0x001A3398
 	public void ProcRegist(ResponsePackage obj)
 	{
 		if (obj.eventname == "onRegisterSuccess")
@@ -47,7 +42,6 @@ public class Regist : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003391 RID: 13201 RVA: 0x001A5058 File Offset: 0x001A3458
 	public override void procTouchUp(GameObject n)
 	{
 		string name = n.name;
@@ -75,15 +69,11 @@ public class Regist : ButtonInterface
 		}
 	}
 
-	// Token: 0x04003239 RID: 12857
 	public UIInput name;
 
-	// Token: 0x0400323A RID: 12858
 	public UIInput pwd;
 
-	// Token: 0x0400323B RID: 12859
 	public GameObject DisplayPasswordToggle;
 
-	// Token: 0x0400323C RID: 12860
 	private Action registCallBack;
 }

@@ -2,10 +2,8 @@ using System;
 using Spine;
 using UnityEngine;
 
-// Token: 0x020006FE RID: 1790
 public class UIGameLose : ButtonInterface
 {
-	// Token: 0x06003831 RID: 14385 RVA: 0x001CF785 File Offset: 0x001CDB85
 	public void SetBtnBin(GameObject bin)
 	{
 		foreach (Btn btn in this.Btns)
@@ -14,7 +12,6 @@ public class UIGameLose : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003832 RID: 14386 RVA: 0x001CF7B4 File Offset: 0x001CDBB4
 	public void Init(int diamond, int killCount)
 	{
 		this.BtnsPanel.SetActive(false);
@@ -39,7 +36,6 @@ public class UIGameLose : ButtonInterface
 		this.PanelBtnsGrid.Reposition();
 	}
 
-	// Token: 0x06003833 RID: 14387 RVA: 0x001CF8AB File Offset: 0x001CDCAB
 	private void AnimationEnd(Spine.AnimationState state, int trackIndex)
 	{
 		this.LoseAnim.gameObject.SetActive(false);
@@ -50,7 +46,6 @@ public class UIGameLose : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003834 RID: 14388 RVA: 0x001CF8E0 File Offset: 0x001CDCE0
 	public override void procTouchUp(GameObject n)
 	{
 		string name = n.name;
@@ -92,7 +87,6 @@ public class UIGameLose : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003835 RID: 14389 RVA: 0x001CF9C8 File Offset: 0x001CDDC8
 	public void OpenNoviceGuide()
 	{
 		if (Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.Revive))
@@ -103,7 +97,6 @@ public class UIGameLose : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003836 RID: 14390 RVA: 0x001CFA16 File Offset: 0x001CDE16
 	public void EndNoviceGuide()
 	{
 		if (this.isGuide)
@@ -115,28 +108,20 @@ public class UIGameLose : ButtonInterface
 		}
 	}
 
-	// Token: 0x040035F8 RID: 13816
 	public UILabel DiamondLabel;
 
-	// Token: 0x040035F9 RID: 13817
 	public SkeletonAnimation LoseAnim;
 
-	// Token: 0x040035FA RID: 13818
 	public Btn[] Btns;
 
-	// Token: 0x040035FB RID: 13819
 	public GameObject BtnsPanel;
 
-	// Token: 0x040035FC RID: 13820
 	public Transform ReviveBtn;
 
-	// Token: 0x040035FD RID: 13821
 	public GameObject[] PanelBtns;
 
-	// Token: 0x040035FE RID: 13822
 	public UIGrid PanelBtnsGrid;
 
-	// Token: 0x040035FF RID: 13823
 	public int[] PanelBtnsIndex = new int[]
 	{
 		2,
@@ -145,6 +130,5 @@ public class UIGameLose : ButtonInterface
 		4
 	};
 
-	// Token: 0x04003600 RID: 13824
 	private bool isGuide = false;
 }

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Spine;
 using UnityEngine;
 
-// Token: 0x02000710 RID: 1808
 public class UIGameOverScore : ButtonInterface
 {
-	// Token: 0x06003884 RID: 14468 RVA: 0x001D0ADC File Offset: 0x001CEEDC
 	public void Init(int star, int maxHurt, int maxAtk, int killCounts, float hp, int usetime)
 	{
 		this.star = star;
@@ -101,7 +99,6 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003885 RID: 14469 RVA: 0x001D0E94 File Offset: 0x001CF294
 	private void GetRankRes(ResponsePackage res)
 	{
 		LevelRankData resData = res.GetResData<LevelRankData>();
@@ -111,7 +108,6 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003886 RID: 14470 RVA: 0x001D0EE4 File Offset: 0x001CF2E4
 	private void ShowInit()
 	{
 		this.GuideObject.SetActive(false);
@@ -140,14 +136,12 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x06003887 RID: 14471 RVA: 0x001D1009 File Offset: 0x001CF409
 	public void SetBtnBin(GameObject bin)
 	{
 		this.SureBtn.bin = bin;
 		this.AgainBtn.bin = bin;
 	}
 
-	// Token: 0x06003888 RID: 14472 RVA: 0x001D1024 File Offset: 0x001CF424
 	public void SetThreeStar(bool star1, bool star2, bool star3)
 	{
 		this.ThreeStarLabels[0].color = ((!star1) ? Utils.ParseColorType(Utils.UIColorType.ThreeStarNo) : Utils.ParseColorType(Utils.UIColorType.ThreeStarYes));
@@ -158,7 +152,6 @@ public class UIGameOverScore : ButtonInterface
 		this.ThreeStarRight[2].SetActive(star3);
 	}
 
-	// Token: 0x06003889 RID: 14473 RVA: 0x001D10F4 File Offset: 0x001CF4F4
 	private void DelLevelRewardItems()
 	{
 		LevelRewardItem[] componentsInChildren = this.Items.GetComponentsInChildren<LevelRewardItem>(true);
@@ -170,7 +163,6 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x0600388A RID: 14474 RVA: 0x001D115C File Offset: 0x001CF55C
 	public override void procTouchUp(GameObject n)
 	{
 		string name = n.name;
@@ -213,7 +205,6 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x0600388B RID: 14475 RVA: 0x001D1214 File Offset: 0x001CF614
 	public void OpenNoviceGuide()
 	{
 		if (Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.RechargeStore))
@@ -223,93 +214,64 @@ public class UIGameOverScore : ButtonInterface
 		}
 	}
 
-	// Token: 0x0600388C RID: 14476 RVA: 0x001D1251 File Offset: 0x001CF651
 	private void ShowTip()
 	{
 		this.isShow = true;
 	}
 
-	// Token: 0x04003617 RID: 13847
 	public UILabel MaxHurtLabel;
 
-	// Token: 0x04003618 RID: 13848
 	public UILabel MaxAtkCountsLabel;
 
-	// Token: 0x04003619 RID: 13849
 	public UILabel GetGoldLabel;
 
-	// Token: 0x0400361A RID: 13850
 	public UILabel KillsCountsLabel;
 
-	// Token: 0x0400361B RID: 13851
 	public UILabel SurplusEnergyLabel;
 
-	// Token: 0x0400361C RID: 13852
 	public GameObject WomanPlayerImg;
 
-	// Token: 0x0400361D RID: 13853
 	public GameObject ManPlayerImg;
 
-	// Token: 0x0400361E RID: 13854
 	public UISprite ScoreStar;
 
-	// Token: 0x0400361F RID: 13855
 	public Stars MyStars;
 
-	// Token: 0x04003620 RID: 13856
 	public Transform Items;
 
-	// Token: 0x04003621 RID: 13857
 	public UIGrid ItemsGrid;
 
-	// Token: 0x04003622 RID: 13858
 	public Btn SureBtn;
 
-	// Token: 0x04003623 RID: 13859
 	public Btn AgainBtn;
 
-	// Token: 0x04003624 RID: 13860
 	public GameObject NextBtn;
 
-	// Token: 0x04003625 RID: 13861
 	public BoxPanel SetBoxPanel;
 
-	// Token: 0x04003626 RID: 13862
 	public UILabel[] ThreeStarLabels;
 
-	// Token: 0x04003627 RID: 13863
 	public GameObject[] ThreeStarRight;
 
-	// Token: 0x04003628 RID: 13864
 	public GameObject GuideObject;
 
-	// Token: 0x04003629 RID: 13865
 	public UIMerPuzzlePanel MerPuzzlePanel;
 
-	// Token: 0x0400362A RID: 13866
 	private LevelInfo info;
 
-	// Token: 0x0400362B RID: 13867
 	private int star;
 
-	// Token: 0x0400362C RID: 13868
 	private int maxHurt;
 
-	// Token: 0x0400362D RID: 13869
 	private int maxAtk;
 
-	// Token: 0x0400362E RID: 13870
 	private int killCounts;
 
-	// Token: 0x0400362F RID: 13871
 	private float hp;
 
-	// Token: 0x04003630 RID: 13872
 	private int merIndex;
 
-	// Token: 0x04003631 RID: 13873
 	private int usetime;
 
-	// Token: 0x04003632 RID: 13874
 	private bool isShow = false;
 }
