@@ -1,4 +1,4 @@
-// Issue 6: after the tutorial a fresh player follows the hub's hints (the character's level-up, the Battle button to
+// After the tutorial a fresh player follows the hub's hints (the character's level-up, the Battle button to
 // level 1-1 and its win, the chest the win gave), then every hub button opens its panel and the panel's back button
 // brings the hub back. VIPBtn has no panel in the code (the FSM has no VIP state) and is not walked.
 using System.Collections.Generic;
