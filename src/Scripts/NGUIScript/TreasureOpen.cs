@@ -93,8 +93,7 @@ public class TreasureOpen : ButtonInterface {
         int cum = 0;
         for (int i = 0; i < temp.Count; i++) {
             cum += BoxWeight(temp[i], type);
-            int tw = cum;
-            if (randomIndex < tw) {
+            if (randomIndex < cum) {
                 index = i;
                 break;
             }
