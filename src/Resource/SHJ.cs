@@ -40,7 +40,7 @@ public class FileDB
     /// <param name="value"></param>
     public static void Save(string key, string value)
     {
-        if (saveObj == null)
+        if (saveObj == null && !isLoad)
         {
             LoadFile(ConstSavePath);
         }
@@ -95,7 +95,7 @@ public class FileDB
     /// <returns></returns>
     public static bool HasKey(string key)
     {
-        if (saveObj == null)
+        if (saveObj == null && !isLoad)
         {
             LoadFile(ConstSavePath);
         }
