@@ -70,4 +70,13 @@ public class BootTest
         }
         finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
     }
+
+    public class NamesConfig : ConfigBase { [Config("")] public System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>(); }
+
+    [Fact]
+    public void ConfigTableLoadsAListOfStrings()
+    {
+        var table = ConfigBase.GetConfigListFormData<NamesConfig>("[{\"_id\":1,\"names\":[\"a\",\"b\"]}]");
+        Assert.Equal(new[] { "a", "b" }, ((NamesConfig)table[1]).names);
+    }
 }

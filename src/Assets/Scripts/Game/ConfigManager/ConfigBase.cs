@@ -198,7 +198,7 @@ public abstract class ConfigBase
                                 object val = list[idx];
                                 if (val == null)
                                     continue;
-                                if (fieldValueType.IsClass)
+                                if (fieldValueType.IsClass && fieldValueType != typeof(string))
                                 {
                                     object obj = Activator.CreateInstance(fieldValueType);
                                     LoadItem(obj, (Dictionary<string, object>)val);
